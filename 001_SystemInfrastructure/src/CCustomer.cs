@@ -1,0 +1,145 @@
+using System.Text.Json;
+
+
+/// <summary>
+/// Every getter returns a fresh empty object or set rather than null when nothing usable comes
+/// back, so callers can bind results without null checks.
+/// </summary>
+public class CCustomer
+{
+    /// <summary>
+    /// معلومات اضافية عن العميل
+    /// </summary>
+
+    public static async Task<CustomerInfo> GetInfo(long Id)
+    {
+        try
+        {
+            var jsonString = await CGeneral.PostData(Id.ToString(), CGeneral.GApiType.Customer, CGeneral.GDataType.Integer);
+            // Length is checked before the status, so a response whose Data is null throws here
+            // and lands in the catch, giving the same empty result as a failed call.
+            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<CustomerInfo>(jsonString.Data);
+
+
+                if (data != null)
+                {
+                    return data;
+                }
+            }
+            return new CustomerInfo();
+        }
+        catch
+        {
+            // Any exception, including a network failure or bad JSON, is swallowed, so callers
+            // cannot tell an error from a customer with no details.
+            return new CustomerInfo();
+        }
+    }
+
+    public static async Task<View_Customers> GetNationalNumber(string NationalNumber)
+    {
+        try
+        {
+            // The national number is sent as given, with no trimming or digit check before the
+            // request.
+            var jsonString = await CGeneral.PostData(NationalNumber, CGeneral.GApiType.CustomerNationalNumber, CGeneral.GDataType.Integer);
+            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<View_Customers>(jsonString.Data);
+
+
+                if (data != null)
+                {
+                    return data;
+                }
+            }
+            return new View_Customers();
+        }
+        catch
+        {
+            return new View_Customers();
+        }
+    }
+    public static async Task<View_Census> GetCensus()
+    {
+        try
+        {
+            var jsonString = await CGeneral.PostData(string.Empty, CGeneral.GApiType.Census, CGeneral.GDataType.Empty);
+            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<View_Census>(jsonString.Data);
+
+
+                if (data != null)
+                {
+                    return data;
+                }
+            }
+            return new View_Census();
+        }
+        catch
+        {
+            return new View_Census();
+        }
+    }
+
+    public static async Task<HashSet<View_CustomersAppLicense>> GetAppLicense(long CustomerId)
+    {
+        try
+        {
+            var jsonString = await CGeneral.PostData(CustomerId.ToString(), CGeneral.GApiType.CustomerAppLicense, CGeneral.GDataType.Integer);
+            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<HashSet<View_CustomersAppLicense>>(jsonString.Data);
+
+
+                if (data != null)
+                {
+                    return data;
+                }
+            }
+            return new HashSet<View_CustomersAppLicense>();
+        }
+        catch
+        {
+            return new HashSet<View_CustomersAppLicense>();
+        }
+    }
+
+    /// <summary>
+    /// Unlike the methods above, this has no try/catch, so a failed request or malformed JSON
+    /// throws to the caller instead of yielding an empty set.
+    /// </summary>
+    public static async Task<HashSet<View_CustomersPurchases>> GetPurchases(bool IsPay, int _Years)
+    {
+        // The two filters travel as one pipe-joined string built from bool.ToString, so IsPay true
+        // with 3 years sends "True|3"; the backend must split on the pipe.
+        var jsonString = await CGeneral.PostData(IsPay.ToString() + "|" + _Years.ToString(), CGeneral.GApiType.CustomerPurchases, CGeneral.GDataType.Integer);
+        if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
+        {
+            var data = JsonSerializer.Deserialize<HashSet<View_CustomersPurchases>>(jsonString.Data);
+
+            if (data != null){
+                return data;
+            }
+        }
+        return new HashSet<View_CustomersPurchases>();
+    }
+    /// <summary>
+    /// Unlike the methods above, this has no try/catch, so a failed request or malformed JSON
+    /// throws to the caller instead of yielding an empty set.
+    /// </summary>
+    public static async Task<HashSet<TableCustomersBusiness>> GetBusiness(long _CustomerId)
+    {
+        var jsonString = await CGeneral.PostData(_CustomerId.ToString(), CGeneral.GApiType.CustomerBusiness, CGeneral.GDataType.Integer);
+        if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
+        {
+            var data = JsonSerializer.Deserialize<HashSet<TableCustomersBusiness>>(jsonString.Data);
+
+            if (data != null){
+                return data;
+            }
+        }
+        return new HashSet<TableCustomersBusiness>();
+
+    }
+
+}

@@ -1,0 +1,12 @@
+namespace Management
+{
+	/// <summary>
+	/// Offline comes first, so a default value means Offline.
+	/// </summary>
+	public enum ServerState
+	{
+		Offline,
+		Online
+	}
+
+}
