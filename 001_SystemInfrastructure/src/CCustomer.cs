@@ -15,7 +15,7 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(Id.ToString(), CGeneral.GApiType.Customer, CGeneral.GDataType.Integer);
+            var jsonString = await CGeneral.PostData(Id.ToString(), GApiType.Customer, GDataType.Integer);
             // Length is checked before the status, so a response whose Data is null throws here
             // and lands in the catch, giving the same empty result as a failed call.
             if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
@@ -43,7 +43,7 @@ public class CCustomer
         {
             // The national number is sent as given, with no trimming or digit check before the
             // request.
-            var jsonString = await CGeneral.PostData(NationalNumber, CGeneral.GApiType.CustomerNationalNumber, CGeneral.GDataType.Integer);
+            var jsonString = await CGeneral.PostData(NationalNumber, GApiType.CustomerNationalNumber, GDataType.Integer);
             if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
                 var data = JsonSerializer.Deserialize<View_Customers>(jsonString.Data);
 
@@ -64,7 +64,7 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(string.Empty, CGeneral.GApiType.Census, CGeneral.GDataType.Empty);
+            var jsonString = await CGeneral.PostData(string.Empty, GApiType.Census, GDataType.Empty);
             if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
                 var data = JsonSerializer.Deserialize<View_Census>(jsonString.Data);
 
@@ -86,7 +86,7 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(CustomerId.ToString(), CGeneral.GApiType.CustomerAppLicense, CGeneral.GDataType.Integer);
+            var jsonString = await CGeneral.PostData(CustomerId.ToString(), GApiType.CustomerAppLicense, GDataType.Integer);
             if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
                 var data = JsonSerializer.Deserialize<HashSet<View_CustomersAppLicense>>(jsonString.Data);
 
@@ -112,7 +112,7 @@ public class CCustomer
     {
         // The two filters travel as one pipe-joined string built from bool.ToString, so IsPay true
         // with 3 years sends "True|3"; the backend must split on the pipe.
-        var jsonString = await CGeneral.PostData(IsPay.ToString() + "|" + _Years.ToString(), CGeneral.GApiType.CustomerPurchases, CGeneral.GDataType.Integer);
+        var jsonString = await CGeneral.PostData(IsPay.ToString() + "|" + _Years.ToString(), GApiType.CustomerPurchases, GDataType.Integer);
         if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
         {
             var data = JsonSerializer.Deserialize<HashSet<View_CustomersPurchases>>(jsonString.Data);
@@ -129,7 +129,7 @@ public class CCustomer
     /// </summary>
     public static async Task<HashSet<TableCustomersBusiness>> GetBusiness(long _CustomerId)
     {
-        var jsonString = await CGeneral.PostData(_CustomerId.ToString(), CGeneral.GApiType.CustomerBusiness, CGeneral.GDataType.Integer);
+        var jsonString = await CGeneral.PostData(_CustomerId.ToString(), GApiType.CustomerBusiness, GDataType.Integer);
         if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
         {
             var data = JsonSerializer.Deserialize<HashSet<TableCustomersBusiness>>(jsonString.Data);

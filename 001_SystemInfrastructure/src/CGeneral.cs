@@ -584,7 +584,7 @@ public class CGeneral
                 CloseOnEscapeKey = false,
                 MaxWidth = MaxWidth.ExtraLarge,
                 Position = DialogPosition.Center,
-                DisableBackdropClick = true
+                BackdropClick = false
             });
         if (result == null)
             return false;
@@ -614,7 +614,7 @@ public class CGeneral
                 CloseOnEscapeKey = false,
                 MaxWidth = MaxWidth.ExtraLarge,
                 Position = DialogPosition.Center,
-                DisableBackdropClick = true
+                BackdropClick = false
             });
     }
 

@@ -1,5 +1,3 @@
-using Management.Entitie;
-using Management.Object;
 
 public interface ServiceIAuthentication
 {

@@ -161,7 +161,7 @@ public class DefinitionsComponent : ComponentBase
 				cell.AddComponentParameter(72, "Spacing", 1);
 				cell.AddAttribute(73, "ChildContent", (RenderFragment)(stack =>
 				{
-					stack.OpenComponent<MudChip>(74);
+					stack.OpenComponent<MudChip<string>>(74);
 					stack.AddComponentParameter(75, "Icon", context.IsActive ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 					stack.AddComponentParameter(76, "IconColor", context.IsActive ? Color.Success : Color.Error);
 					stack.AddComponentParameter(77, "Size", MudThemes._Size);
@@ -288,8 +288,8 @@ public class DefinitionsComponent : ComponentBase
 		builder.AddComponentParameter(129, "ThumbIconColor", gDefinitions.IsActive ? Color.Success : Color.Error);
 		builder.AddComponentParameter(130, "LabelPosition", LabelPosition.End);
 		builder.AddComponentParameter(131, "Class", MudThemes._Dense ? string.Empty : "pt-3");
-		builder.AddComponentParameter(132, "Checked", gDefinitions.IsActive);
-		builder.AddComponentParameter(133, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { gDefinitions.IsActive = value; }));
+		builder.AddComponentParameter(132, "Value", gDefinitions.IsActive);
+		builder.AddComponentParameter(133, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { gDefinitions.IsActive = value; }));
 		builder.CloseComponent();
 	}
 
@@ -512,7 +512,7 @@ public class DefinitionsComponent : ComponentBase
 			// the same five fields.
 			switch (ApiType)
 			{
-				case GApiType.Degree:
+				case GApiType.GradeDegree:
 					oData.Data = JsonSerializer.Serialize(
 						new GDegrees
 						{
@@ -525,7 +525,7 @@ public class DefinitionsComponent : ComponentBase
 					);
 					break;
 
-				case GApiType.Study:
+				case GApiType.StudySystem:
 					oData.Data = JsonSerializer.Serialize(
 						new GStudies
 						{
@@ -538,7 +538,7 @@ public class DefinitionsComponent : ComponentBase
 					);
 					break;
 
-				case GApiType.occupations:
+				case GApiType.JobRole:
 					oData.Data = JsonSerializer.Serialize(
 						new GJobs
 						{
@@ -601,7 +601,7 @@ public class DefinitionsComponent : ComponentBase
 		// Remove action.
 		switch (ApiType)
 		{
-			case GApiType.Degree:
+			case GApiType.GradeDegree:
 				oData.Data = JsonSerializer.Serialize(
 					new GDegrees
 					{
@@ -614,7 +614,7 @@ public class DefinitionsComponent : ComponentBase
 				);
 				break;
 
-			case GApiType.Study:
+			case GApiType.StudySystem:
 				oData.Data = JsonSerializer.Serialize(
 					new GStudies
 					{
@@ -627,7 +627,7 @@ public class DefinitionsComponent : ComponentBase
 				);
 				break;
 
-			case GApiType.occupations:
+			case GApiType.JobRole:
 				oData.Data = JsonSerializer.Serialize(
 					new GJobs
 					{
@@ -672,7 +672,7 @@ public class DefinitionsComponent : ComponentBase
 
 		switch (ApiType)
 		{
-			case GApiType.Degree:
+			case GApiType.GradeDegree:
 				// Entries are mapped to GDefinitions so that all three list types share one grid
 				// and one form. They are ordered by Id.
 				gDefinitionsList = CGeneral.SetInfo == null ?
@@ -686,7 +686,7 @@ public class DefinitionsComponent : ComponentBase
 					}).OrderBy(P => P.Id).ToHashSet();
 				break;
 
-			case GApiType.Study:
+			case GApiType.StudySystem:
 				gDefinitionsList = CGeneral.SetInfo == null ?
 					[] : CGeneral.SetInfo.Study.Select(P => new GDefinitions
 					{
@@ -698,7 +698,7 @@ public class DefinitionsComponent : ComponentBase
 					}).OrderBy(P => P.Id).ToHashSet();
 				break;
 
-			case GApiType.occupations:
+			case GApiType.JobRole:
 				gDefinitionsList = CGeneral.SetInfo == null ?
 					[] : CGeneral.SetInfo.Job.Select(P => new GDefinitions
 					{
