@@ -12,7 +12,7 @@ namespace SensorInfrastructure
         Guid Id {get;}
 		Guid ViewId {get;}
         SystemInfrastructure.EventSpecification Event {get;}
-		Util.Schedule Schedule {get;}
+		SystemInfrastructure.Util.Schedule Schedule {get;}
         SystemInfrastructure.ResponseDefinition Response {get;}
         Guid RuleAssignee {get;}
         bool RuleActive {get;}

@@ -25,7 +25,7 @@ namespace SensorInfrastructure
 		private string mEditor;
 		private string mName;
 		private string mDescription;
-		private Util.Schedule mSchedule;
+		private SystemInfrastructure.Util.Schedule mSchedule;
 		/// <summary>
 		/// Starts empty rather than null, so IsSdkRule is false on a new rule.
 		/// </summary>
@@ -52,7 +52,7 @@ namespace SensorInfrastructure
 
 		#region IXmlRule implementation
 
-		public Util.Schedule Schedule
+		public SystemInfrastructure.Util.Schedule Schedule
 		{
 			get { return mSchedule; }
 			set { mSchedule = value; }

@@ -237,7 +237,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets the timespan
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan TimeSpan
 		{
 			get
@@ -1024,7 +1023,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets the Duration
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan Duration
 		{
 			get
@@ -1703,7 +1701,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets duration
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan Duration
 		{
 			get

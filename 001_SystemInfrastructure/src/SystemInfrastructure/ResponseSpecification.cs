@@ -2,7 +2,6 @@ using System.Collections;
 using System.Xml.Serialization;
 using log4net;
 
-using SensorParameters;
 
 namespace SystemInfrastructure
 {
