@@ -192,8 +192,6 @@ namespace SensorInfrastructure
 			SensorRule temp = (SensorRule)s.Deserialize (sr);
 			sr.Close();
 
-			// UserAgent and UserAgentAttributes are not copied. They keep their current values
-			// even when the XML contains other values.
 			Id = temp.Id;
 			ViewId = temp.ViewId;
 			Event = temp.Event;
@@ -208,6 +206,8 @@ namespace SensorInfrastructure
 			Description = temp.Description;
 			Schedule = temp.Schedule;
 			RuleInSdkFormat = temp.RuleInSdkFormat;
+			UserAgent = temp.UserAgent;
+			UserAgentAttributes = temp.UserAgentAttributes;
 		}
 
 		#endregion

@@ -293,15 +293,15 @@ namespace SystemInfrastructure
 			}
 		}
 		
-		/// <summary>
-		/// Only a getter is exposed, so XML serialization cannot restore the colours. They can be
-		/// set only through the constructor.
-		/// </summary>
 		public ColorSpecification [] ColorSpecs
 		{
 			get
 			{
 				return (ColorSpecification []) mColorSpecs.ToArray (typeof (ColorSpecification));
+			}
+			set
+			{
+				mColorSpecs = new ArrayList (value);
 			}
 		}
 		public ColorSpecification [] GreySpecs
@@ -309,6 +309,10 @@ namespace SystemInfrastructure
 			get
 			{
 				return (ColorSpecification []) mGreySpecs.ToArray (typeof (ColorSpecification));
+			}
+			set
+			{
+				mGreySpecs = new ArrayList (value);
 			}
 		}
 		/// <summary>
@@ -403,6 +407,7 @@ namespace SystemInfrastructure
 	[XmlInclude(typeof(NoActionSpecification))]
 	[XmlInclude(typeof(VelocityActionSpecification))]
 	[XmlInclude(typeof(PassbackActionSpecification))]
+	[XmlInclude(typeof(ApproachVirtualObjectActionSpecification))]
 	public abstract class ActionSpecification
 	{
         /// <summary>
@@ -1403,6 +1408,18 @@ namespace SystemInfrastructure
 	[XmlInclude(typeof(TimeOfInterestSpecification))]
 	public abstract class TemporalSpecification
 	{
+		/// <summary>
+		/// Both specifications are of the same type, as for ActionSpecification
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			return (obj != null) && (this.GetType() == obj.GetType());
+		}
+
+		public override int GetHashCode()
+		{
+			return GetType().GetHashCode();
+		}
 	}
 
 	/// <summary>

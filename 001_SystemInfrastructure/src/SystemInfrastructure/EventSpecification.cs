@@ -136,7 +136,7 @@ namespace SystemInfrastructure
                         return false;
                     }
                 }
-                if (specification.TemporalSpec != this.TemporalSpec)
+                if (!Equals(specification.TemporalSpec, this.TemporalSpec))
                 {
                     return false;
                 }

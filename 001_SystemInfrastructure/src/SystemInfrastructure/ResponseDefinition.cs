@@ -41,6 +41,7 @@ namespace SystemInfrastructure
 		[XmlElement(typeof(ResponseSpecificationPropagate))]
 		[XmlElement(typeof(ResponseSpecificationSendFile))]
 		[XmlElement(typeof(ResponseSpecificationPtzLeader))]
+		[XmlElement(typeof(ResponseSpecificationScenarioEvent))]
 		public ArrayList ResponseSpecifications
 		{
 			get { return mResponseSpecifications; }

@@ -63,8 +63,7 @@ namespace SystemInfrastructure
 		/// <returns>Copy of this definition</returns>
 		public Object Clone()
 		{
-			// mFrameSize is not copied, so a clone always has an empty Size. mRange is deep-cloned
-			// and must be non-null or this throws.
+			// mRange is deep-cloned and must be non-null or this throws.
 			VideoSourceDef vsd = new VideoSourceDef();
 			vsd.mSource = this.mSource;
 			vsd.mFrameRate = this.mFrameRate;
@@ -73,6 +72,7 @@ namespace SystemInfrastructure
 			vsd.mShowVideoMonitor = this.mShowVideoMonitor ;
 			vsd.mRange = (MediaRange)this.mRange.Clone();
 			vsd.mBaseTime = this.mBaseTime;
+			vsd.mFrameSize = this.mFrameSize;
 
 			return vsd;
 		}

@@ -10,7 +10,10 @@ namespace SystemInfrastructure
 	[XmlInclude(typeof(GroundPlaneAreaOfInterestSpecification)),
 	 XmlInclude(typeof(AreaOfInterestSpecification)),
 	 XmlInclude(typeof(ImagePlaneAreaOfInterestSpecification)),
-	 XmlInclude(typeof(FullFrameAreaOfInterestSpecification))]
+	 XmlInclude(typeof(FullFrameAreaOfInterestSpecification)),
+	 XmlInclude(typeof(TripwireSpecification)),
+	 XmlInclude(typeof(NormalSpeedSpecification)),
+	 XmlInclude(typeof(NormalWidthSpecification))]
 	public abstract class VirtualObjectSpecification
 	{
 	}

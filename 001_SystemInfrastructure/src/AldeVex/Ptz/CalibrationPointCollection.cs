@@ -270,11 +270,9 @@ namespace AldeVex.Ptz
 		object IBindingList.AddNew()
 		{
 			// The new point comes from the default constructor, so it starts inactive with X and Y
-			// at 0. The ItemAdded event fires here and again from OnInsertComplete, so listeners
-			// see two ItemAdded events.
+			// at 0. OnInsertComplete raises the ItemAdded event.
 			CalibrationPoint newOne = new CalibrationPoint();
 			this.List.Add(newOne);
-			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, this.List.Count-1)); 
 			return newOne;
 		}
 

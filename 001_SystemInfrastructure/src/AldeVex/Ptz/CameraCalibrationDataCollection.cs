@@ -356,11 +356,11 @@ namespace AldeVex.Ptz
             {
                 
                 XmlSerializer serial = new XmlSerializer(typeof(CameraCalibrationDataCollection));
-                // The second StreamWriter argument is "append", so over_write false appends a new
-                // XML document after any existing content instead of refusing to write; true
-                // truncates the file. Any exception from the writer or serializer is swallowed and
-                // reported only as false.
-                StreamWriter objStreamWriter = new StreamWriter(file_name, !over_write);
+                // over_write false refuses to replace an existing file; true truncates it. Any
+                // exception from the writer or serializer is swallowed and reported only as false.
+                if (!over_write && File.Exists(file_name))
+                    return false;
+                StreamWriter objStreamWriter = new StreamWriter(file_name, false);
                 serial.Serialize(objStreamWriter, this);
                 objStreamWriter.Close();
 

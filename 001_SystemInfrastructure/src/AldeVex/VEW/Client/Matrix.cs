@@ -1118,10 +1118,10 @@ namespace AldeVex.VEW.Client
                         // put stuff at opposite ends of the list
                         MyColumnSwap(ref a, i,j);
                         MyColumnSwap(ref v, i,j);
-                        // exchange eigenvalues
-                        tempdbl = rv1[i,0];
+                        // exchange eigenvalues (tempdbl holds the pivot)
+                        double swapdbl = rv1[i,0];
                         rv1[i,0] = rv1[j,0];
-                        rv1[j,0] = tempdbl;
+                        rv1[j,0] = swapdbl;
                     } while (true);
 
                     for (k=0; k<M; k++) {
