@@ -12,6 +12,9 @@ unittest() { echo "== test $1"; dotnet test "$1" -c Release -nologo -v q -nodeRe
 
 # --- parts ---
 build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
+build 001_SystemInfrastructure/src/SystemInfrastructure/SystemInfrastructure.csproj
+build examples/SystemInfrastructure/SystemInfrastructureExample.csproj
+unittest tests/SystemInfrastructure.Tests/SystemInfrastructure.Tests.csproj
 
 # --- totals ---
 python3 - <<'PY'
