@@ -25,7 +25,7 @@ namespace SensorInfrastructure
 		private string mEditor;
 		private string mName;
 		private string mDescription;
-		private Util.Schedule mSchedule;
+		private SystemInfrastructure.Util.Schedule mSchedule;
 		/// <summary>
 		/// Starts empty rather than null, so IsSdkRule is false on a new rule.
 		/// </summary>
@@ -52,7 +52,7 @@ namespace SensorInfrastructure
 
 		#region IXmlRule implementation
 
-		public Util.Schedule Schedule
+		public SystemInfrastructure.Util.Schedule Schedule
 		{
 			get { return mSchedule; }
 			set { mSchedule = value; }
@@ -192,8 +192,6 @@ namespace SensorInfrastructure
 			SensorRule temp = (SensorRule)s.Deserialize (sr);
 			sr.Close();
 
-			// UserAgent and UserAgentAttributes are not copied. They keep their current values
-			// even when the XML contains other values.
 			Id = temp.Id;
 			ViewId = temp.ViewId;
 			Event = temp.Event;
@@ -208,6 +206,8 @@ namespace SensorInfrastructure
 			Description = temp.Description;
 			Schedule = temp.Schedule;
 			RuleInSdkFormat = temp.RuleInSdkFormat;
+			UserAgent = temp.UserAgent;
+			UserAgentAttributes = temp.UserAgentAttributes;
 		}
 
 		#endregion

@@ -237,7 +237,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets the timespan
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan TimeSpan
 		{
 			get
@@ -294,15 +293,15 @@ namespace SystemInfrastructure
 			}
 		}
 		
-		/// <summary>
-		/// Only a getter is exposed, so XML serialization cannot restore the colours. They can be
-		/// set only through the constructor.
-		/// </summary>
 		public ColorSpecification [] ColorSpecs
 		{
 			get
 			{
 				return (ColorSpecification []) mColorSpecs.ToArray (typeof (ColorSpecification));
+			}
+			set
+			{
+				mColorSpecs = new ArrayList (value);
 			}
 		}
 		public ColorSpecification [] GreySpecs
@@ -310,6 +309,10 @@ namespace SystemInfrastructure
 			get
 			{
 				return (ColorSpecification []) mGreySpecs.ToArray (typeof (ColorSpecification));
+			}
+			set
+			{
+				mGreySpecs = new ArrayList (value);
 			}
 		}
 		/// <summary>
@@ -404,6 +407,7 @@ namespace SystemInfrastructure
 	[XmlInclude(typeof(NoActionSpecification))]
 	[XmlInclude(typeof(VelocityActionSpecification))]
 	[XmlInclude(typeof(PassbackActionSpecification))]
+	[XmlInclude(typeof(ApproachVirtualObjectActionSpecification))]
 	public abstract class ActionSpecification
 	{
         /// <summary>
@@ -1024,7 +1028,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets the Duration
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan Duration
 		{
 			get
@@ -1405,6 +1408,18 @@ namespace SystemInfrastructure
 	[XmlInclude(typeof(TimeOfInterestSpecification))]
 	public abstract class TemporalSpecification
 	{
+		/// <summary>
+		/// Both specifications are of the same type, as for ActionSpecification
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			return (obj != null) && (this.GetType() == obj.GetType());
+		}
+
+		public override int GetHashCode()
+		{
+			return GetType().GetHashCode();
+		}
 	}
 
 	/// <summary>
@@ -1703,7 +1718,6 @@ namespace SystemInfrastructure
 		/// <summary>
 		/// Gets/Sets duration
 		/// </summary>
-		[XmlElement(typeof(XmlSerializableTimeSpan))]
 		public TimeSpan Duration
 		{
 			get
