@@ -12,6 +12,10 @@ unittest() { echo "== test $1"; dotnet test "$1" -c Release -nologo -v q -nodeRe
 
 # --- parts ---
 build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
+# SqlHelper: the library on System.Data.SqlClient; the example and tests on the stand-in in stubs/SqlClient (MariaDB).
+build 002_SQLHelper/src/SQLHelper.csproj
+build examples/SqlHelper/SqlHelperExample.csproj
+unittest tests/SqlHelper.Tests/SqlHelper.Tests.csproj
 
 # --- totals ---
 python3 - <<'PY'

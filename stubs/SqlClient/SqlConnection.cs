@@ -19,8 +19,9 @@ namespace System.Data.SqlClient
 
         public void Open()
         {
+            // An empty connection string names no server: fail here, where MySqlConnector would try localhost.
             if (string.IsNullOrEmpty(Inner.ConnectionString))
-                throw new InvalidOperationException("The ConnectionString property has not been initialized.");
+                throw new InvalidOperationException("No connection string is set.");
             Inner.Open();
         }
 
