@@ -13,8 +13,6 @@ namespace System.Data.SqlClient
             this.inner = inner;
         }
 
-        public int FieldCount => inner.FieldCount;
-
         public object this[int ordinal] => inner[ordinal];
 
         public object this[string name] => inner[name];

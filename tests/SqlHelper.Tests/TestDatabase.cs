@@ -20,7 +20,7 @@ namespace SQLHelper.Tests
             {
                 connection.Open();
                 var statements = new[] { $"DROP DATABASE IF EXISTS {Name}", $"CREATE DATABASE {Name}", $"USE {Name}" }
-                    .Concat(string.Join("\n", File.ReadAllLines("schema.sql").Where(l => !l.StartsWith("--"))).Split(';'))
+                    .Concat(string.Join("\n", File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "schema.sql")).Where(l => !l.StartsWith("--"))).Split(';'))
                     .Where(s => s.Trim().Length > 0);
                 foreach (var statement in statements)
                     using (var command = new MySqlCommand(statement, connection))
