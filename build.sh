@@ -15,6 +15,10 @@ build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
 build 001_SystemInfrastructure/src/SystemInfrastructure/SystemInfrastructure.csproj
 build examples/SystemInfrastructure/SystemInfrastructureExample.csproj
 unittest tests/SystemInfrastructure.Tests/SystemInfrastructure.Tests.csproj
+# SqlHelper: the library on System.Data.SqlClient; the example and tests on the stand-in in stubs/SqlClient (MariaDB).
+build 002_SQLHelper/src/SQLHelper.csproj
+build examples/SqlHelper/SqlHelperExample.csproj
+unittest tests/SqlHelper.Tests/SqlHelper.Tests.csproj
 
 # --- totals ---
 python3 - <<'PY'
