@@ -12,6 +12,13 @@ unittest() { echo "== test $1"; dotnet test "$1" -c Release -nologo -v q -nodeRe
 
 # --- parts ---
 build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
+# RallaNia: net48 dialogs, tested under Mono and Xvfb by the xunit console runner (copied beside the tests);
+# MONO_IOMAP=all maps the dialog's "\\Log.txt" path. The runner's xunit xml goes to out/trx for the totals.
+build 001_SystemInfrastructure/src/RallaNia/RallaNia.csproj
+build examples/RallaNia/RallaNiaExample.csproj
+build tests/RallaNia.Tests/RallaNia.Tests.csproj
+echo "== test tests/RallaNia.Tests (mono, xvfb)"; mkdir -p out/trx
+MONO_IOMAP=all xvfb-run -a mono tests/RallaNia.Tests/bin/Release/net48/xunit.console.exe tests/RallaNia.Tests/bin/Release/net48/RallaNia.Tests.dll -nologo -xml out/trx/RallaNia.Tests.xunit.xml
 
 # --- totals ---
 python3 - <<'PY'
@@ -21,5 +28,8 @@ for t in glob.glob('out/trx/*.trx'):
     s = open(t, encoding='utf-8').read()
     m = re.search(r'<Counters [^>]*\bpassed="(\d+)" failed="(\d+)"', s)
     if m: p += int(m.group(1)); f += int(m.group(2))
+for t in glob.glob('out/trx/*.xunit.xml'):  # xunit console runner (the Mono tests)
+    for m in re.finditer(r'<assembly [^>]*\bpassed="(\d+)" failed="(\d+)"', open(t, encoding='utf-8').read()):
+        p += int(m.group(1)); f += int(m.group(2))
 print(f'{p} passed, {f} failed')
 PY
