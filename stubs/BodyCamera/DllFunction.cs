@@ -2,7 +2,8 @@
 // SystemLibrary.DllFunction. No device exists here, so this is one camera kept in memory: serial,
 // device code, officer number, passwords, version, the 11-digit settings string, SD space and clock,
 // with factory reset, format and the two USB disk modes. Only the calls the dialogs make.
-// A test unplugs it with Attached = false (the connect fails) or gives it an empty Handle.
+// Plug() puts a factory-new camera on the line; a test unplugs it with Attached = false (the connect
+// fails) or gives it an empty Handle.
 using System;
 using System.Globalization;
 using System.Text;

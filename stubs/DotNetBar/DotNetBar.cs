@@ -7,10 +7,10 @@ using System.Windows.Forms;
 namespace DevComponents.DotNetBar
 {
     public enum eDotNetBarStyle { Office2007 }
-    public enum eColorSchemePart { None, PanelBackground, PanelBackground2, PanelBorder, PanelText }
-    public enum eStyleBorderType { None, Solid }
-    public enum eCornerType { Square, Rounded }
-    public enum eStyleTextAlignment { Near, Center, Far }
+    public enum eColorSchemePart { PanelBackground, PanelBackground2, PanelBorder, PanelText }
+    public enum eStyleBorderType { Solid }
+    public enum eCornerType { Rounded }
+    public enum eStyleTextAlignment { Near, Center }
 
     /// <summary>The style settings that the Designer assigns; kept, not drawn.</summary>
     public class ElementStyle
