@@ -75,9 +75,7 @@ namespace Zalribex.HISFC.Management.MQ
 			string strSql = string.Empty;
 			try
 			{
-				// The MessageType object itself is escaped, so the code compared is the result of
-				// its ToString().
-				strSql = string.Format(this.GetMessageTypeSql, Escape(message.MessageType));
+				strSql = string.Format(this.GetMessageTypeSql, Escape(message.MessageType.ID));
 			}
 			catch (Exception ex)
 			{

@@ -75,7 +75,7 @@ namespace Zalribex.HISFC.Management.MQ
             {
                 // Formatting sits inside the try because a null message throws here. That failure
                 // becomes Err and a null result.
-                sSql = string.Format(this.GetIpSql, EscapeSql(message.DeptCode));
+                sSql = string.Format(this.GetIpSql, EscapeSql(message.TargetDeptCode));
             }
             catch (Exception ex)
             {
@@ -130,6 +130,7 @@ namespace Zalribex.HISFC.Management.MQ
                         //IP类型
                         if (this.Reader.IsDBNull(6) == false)
                         {
+                            messageIp.DestinationType.ID = this.Reader.GetValue(6).ToString();
                             // Single-letter TYPE codes map to destination type names. A code not
                             // listed here leaves the name as it was, and the row is still added.
                             switch (this.Reader.GetValue(6).ToString())
@@ -265,6 +266,7 @@ namespace Zalribex.HISFC.Management.MQ
                         //IP类型
                         if (this.Reader.IsDBNull(6) == false)
                         {
+                            messageIp.DestinationType.ID = this.Reader.GetValue(6).ToString();
                             // Same code-to-name mapping as in QueryDeptIP. Both switches must be
                             // changed together when a code is added.
                             switch (this.Reader.GetValue(6).ToString())

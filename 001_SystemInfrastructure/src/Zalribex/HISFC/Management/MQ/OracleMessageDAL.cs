@@ -106,6 +106,7 @@ namespace Zalribex.HISFC.Management.MQ
                         // Only codes 1, 2 and 3 are mapped. Any other code leaves MessageType.Name
                         // unchanged without an error.
                         string type = this.Reader.GetValue(4).ToString();
+                        myMsg.MessageType.ID = type;
                         switch (type)
                         { 
                             case "1":
@@ -243,6 +244,7 @@ namespace Zalribex.HISFC.Management.MQ
                     if (!this.Reader.IsDBNull(4))
                     {
                         string type = this.Reader.GetValue(4).ToString();
+                        myMsg.MessageType.ID = type;
                         switch (type)
                         {
                             case "1":
@@ -334,7 +336,7 @@ namespace Zalribex.HISFC.Management.MQ
 			try
 			{
 				strSql = string.Format(this.InsertMessageSql,
-					Escape(message.Name),
+					Escape(message.MsgName),
 					Escape(message.MsgMemo),
 					'W',
 					NConvert.ToInt32(message.MessageType.ID),
