@@ -12,6 +12,9 @@ unittest() { echo "== test $1"; dotnet test "$1" -c Release -nologo -v q -nodeRe
 
 # --- parts ---
 build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
+build 001_SystemInfrastructure/src/Zalribex/Zalribex.csproj
+build examples/Zalribex/Zalribex.Example.csproj
+unittest tests/Zalribex.Tests/Zalribex.Tests.csproj
 
 # --- totals ---
 python3 - <<'PY'
