@@ -26,6 +26,9 @@ build examples/RallaNia/RallaNiaExample.csproj
 build tests/RallaNia.Tests/RallaNia.Tests.csproj
 echo "== test tests/RallaNia.Tests (mono, xvfb)"; mkdir -p out/trx
 MONO_IOMAP=all xvfb-run -a mono tests/RallaNia.Tests/bin/Release/net48/xunit.console.exe tests/RallaNia.Tests/bin/Release/net48/RallaNia.Tests.dll -nologo -xml out/trx/RallaNia.Tests.xunit.xml
+build 001_SystemInfrastructure/src/Zalribex/Zalribex.csproj
+build examples/Zalribex/Zalribex.Example.csproj
+unittest tests/Zalribex.Tests/Zalribex.Tests.csproj
 
 # --- totals ---
 python3 - <<'PY'
