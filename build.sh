@@ -11,6 +11,9 @@ build() { echo "== build $1"; dotnet build "$1" -c Release -nologo -v q -nodeReu
 unittest() { echo "== test $1"; dotnet test "$1" -c Release -nologo -v q -nodeReuse:false --logger "trx;LogFilePrefix=$(basename "$1")" --results-directory out/trx; }
 
 # --- parts ---
+# Management: the Blazor WebAssembly admin panel, the stand-in API that serves it, and the page tests (bunit).
+build stubs/DalvevelApi/DalvevelApi.csproj
+unittest tests/Management.Tests/Management.Tests.csproj
 build 001_SystemInfrastructure/src/SystemLibrary/SystemLibrary.csproj
 build 001_SystemInfrastructure/src/SystemInfrastructure/SystemInfrastructure.csproj
 build examples/SystemInfrastructure/SystemInfrastructureExample.csproj

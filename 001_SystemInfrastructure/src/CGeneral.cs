@@ -540,7 +540,7 @@ public class CGeneral
     /// <summary>
     /// MessageBox for Accept Changing
     /// </summary>
-    public static async Task<bool> MsgBox(GActions gActions, string MsgTitle)
+    public static async Task<bool> MsgBox(GActions gActions, string MsgTitle = "")
     {
         await Task.Delay(1);
         if (DalvevelDialogs == null)
@@ -708,7 +708,7 @@ public class CGeneral
             DalvevelNavigation.NavigateTo(ErrorUrl);
             return false;
         }
-        if (TokenDalvevel.IsExpired() == false)
+        if (TokenDalvevel.IsExpired())
         {
             await CGeneral.DalvevelUserData.Logout();
             DalvevelNavigation.NavigateTo(LoginUrl);

@@ -12,8 +12,6 @@ namespace Management;
 /// </summary>
 public class AuthService : ServiceIAuthentication
 {
-    private static readonly HttpClient Client = new HttpClient();
-
     private static async Task<GGet> PostAccount(string _Value, GApiType _ApiType)
     {
         GGet _GGet = new GGet();
@@ -25,7 +23,8 @@ public class AuthService : ServiceIAuthentication
             _Request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             _Request.Headers.Add("Authorization", "Bearer " + (CGeneral.TokenDalvevel?.Token ?? string.Empty));
             _Request.Content = new StringContent(JsonSerializer.Serialize(Sends), Encoding.UTF8, "application/json");
-            var _Response = await Client.SendAsync(_Request);
+            CGeneral.DalvevelClient ??= new HttpClient();
+            var _Response = await CGeneral.DalvevelClient.SendAsync(_Request);
             string _Text = await _Response.Content.ReadAsStringAsync();
             GGet rs = _Response.IsSuccessStatusCode && _Text.Length > 0 ? JsonSerializer.Deserialize<GGet>(_Text, CGeneral.JsonOptions) : null;
             if (rs == null)

@@ -85,24 +85,6 @@ public partial class GMessage
     public string Search { get; set; } = "";
 }
 
-/// <summary>A country.</summary>
-public partial class ViewCounties
-{
-    public int Id { get; set; }
-    public string Name { get; set; } = "";
-    public string NameFa { get; set; } = "";
-}
-
-/// <summary>A state (province).</summary>
-public partial class ViewStates
-{
-}
-
-/// <summary>A city.</summary>
-public partial class ViewCity
-{
-    public int CityId { get; set; }
-}
 
 /// <summary>A user as the profile shows it.</summary>
 public partial class View_Users

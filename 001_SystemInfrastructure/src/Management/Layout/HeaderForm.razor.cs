@@ -59,8 +59,8 @@ public class HeaderForm : ComponentBase
 					{
 						tooltip.OpenComponent<MudFab>(10);
 						tooltip.AddComponentParameter(11, "IconColor", ButtonIconColor);
-						tooltip.AddComponentParameter(12, "Icon", ButtonIcon);
-						tooltip.AddComponentParameter(13, "DisableElevation", true);
+						tooltip.AddComponentParameter(12, "StartIcon", ButtonIcon);
+						tooltip.AddComponentParameter(13, "DropShadow", false);
 						tooltip.AddComponentParameter(14, "Href", PageName);
 						tooltip.AddComponentParameter(15, "Size", Size.Small);
 						tooltip.CloseComponent();

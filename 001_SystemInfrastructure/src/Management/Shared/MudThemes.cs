@@ -22,8 +22,9 @@ public static class MudThemes
     public static string Trash_32x32 = Icons.Material.Filled.Delete;
 
     /// <summary>Keeps the current breakpoint, which the tables read for their layout.</summary>
-    public static void BreakpointChanged(Breakpoint breakpoint)
+    public static Task BreakpointChanged(Breakpoint breakpoint)
     {
         _BreakpointStart = breakpoint;
+        return Task.CompletedTask;
     }
 }

@@ -3,8 +3,6 @@ using System.Net.Http;
 /// <summary>Calls to services outside the API.</summary>
 public class PublicApis
 {
-    private static readonly HttpClient Client = new HttpClient();
-
     /// <summary>The tgju price list (JSON of CategoryRoot items) from the address the ApiWeb setting names; "" when it can't be had.</summary>
     public static async Task<string> GetTgju(string Service)
     {
@@ -12,7 +10,8 @@ public class PublicApis
             return string.Empty;
         try
         {
-            return await Client.GetStringAsync(Service);
+            CGeneral.DalvevelClient ??= new HttpClient();
+            return await CGeneral.DalvevelClient.GetStringAsync(Service);
         }
         catch
         {

@@ -1,0 +1,2 @@
+// Stand-in for the Management backend API: see DalvevelServer.
+DalvevelApi.DalvevelServer.Create(args).Run();
