@@ -41,7 +41,7 @@ public partial class Api
     public GGet UserInfo()
     {
         StubUser user = Store.Users.FirstOrDefault(u => u.Username == (Value.Length > 0 ? Value : Session.User.Username));
-        return user == null ? Fail("No such user.") : Ok(JsonSerializer.Deserialize<View_Users>(JsonSerializer.Serialize<UserOnlineData>(user)));
+        return user == null ? Fail("No such user.") : Ok(Store.Profiles.FirstOrDefault(p => p.Id == user.UserId) ?? JsonSerializer.Deserialize<View_Users>(JsonSerializer.Serialize<UserOnlineData>(user)));
     }
 
     public GGet GetManagementInfo() => Ok(Store.Info);

@@ -17,7 +17,7 @@ public class UserOnlineData
 }
 
 /// <summary>A change of the signed-in user's own data.</summary>
-public class UserChangeData
+public partial class UserChangeData
 {
     public long UserId { get; set; }
     public string Username { get; set; } = "";

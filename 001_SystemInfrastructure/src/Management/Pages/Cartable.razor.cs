@@ -1,4 +1,3 @@
-using Management.Classes;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 

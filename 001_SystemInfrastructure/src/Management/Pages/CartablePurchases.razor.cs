@@ -1,5 +1,4 @@
 using GEntitieLite;
-using Management.Apis;
 using Management.Layout;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;

@@ -12,10 +12,7 @@ using Microsoft.JSInterop;
 using MudBlazor;
 using GEntitieLite;
 using Google.Authenticator;
-using static GEntitieLite.GClassDalvevel;
 using Management.Layout;
-using static Management.GClassScreen;
-using Management.Data;
 
 namespace Management.Pages.SettingUsers
 {

@@ -2,7 +2,6 @@
 using System.Text.Json;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
-using Dalvevel_Web;
 
 namespace Management.Pages.SettingUsers;
 

@@ -710,6 +710,7 @@ namespace Management.Pages.SettingUsers
 		/// selectedChanged, which replaces the whole selected set, while each node's IsChecked and
 		/// IsExpanded flags are written straight onto the GMenuTree objects.
 		/// </summary>
+		static List<TreeItemData<GMenuTree>> TreeItems(IEnumerable<GMenuTree> items) => items.Select(P => new TreeItemData<GMenuTree> { Value = P, Text = P.Text, Children = TreeItems(P.TreeItems) }).ToList();
 		void RenderMenuTree(RenderTreeBuilder builder, string label, HashSet<GMenuTree> items, HashSet<GMenuTree> selected, Action<HashSet<GMenuTree>> selectedChanged)
 		{
 			builder.OpenComponent<MudField>(0);
@@ -726,15 +727,16 @@ namespace Management.Pages.SettingUsers
 				field.AddAttribute(10, "ChildContent", (RenderFragment)(paper =>
 				{
 					paper.OpenComponent<MudTreeView<GMenuTree>>(11);
-					paper.AddComponentParameter(12, "Items", items);
-					paper.AddComponentParameter(13, "MultiSelection", true);
+					paper.AddComponentParameter(12, "Items", TreeItems(items));
+					paper.AddComponentParameter(13, "SelectionMode", SelectionMode.MultiSelection);
 					paper.AddComponentParameter(14, "Hover", true);
-					paper.AddComponentParameter(15, "SelectedValues", selected);
-					paper.AddComponentParameter(16, "SelectedValuesChanged", EventCallback.Factory.Create<HashSet<GMenuTree>>(this, selectedChanged));
-					paper.AddComponentParameter(17, "ItemTemplate", (RenderFragment<GMenuTree>)(context => tree =>
+					paper.AddComponentParameter(15, "SelectedValues", (IReadOnlyCollection<GMenuTree>)selected);
+					paper.AddComponentParameter(16, "SelectedValuesChanged", EventCallback.Factory.Create<IReadOnlyCollection<GMenuTree>>(this, value => selectedChanged(value.ToHashSet())));
+					paper.AddComponentParameter(17, "ItemTemplate", (RenderFragment<TreeItemData<GMenuTree>>)(item => tree =>
 					{
+						GMenuTree context = item.Value;
 						tree.OpenComponent<MudTreeViewItem<GMenuTree>>(18);
-						tree.AddComponentParameter(19, "Items", context.TreeItems);
+						tree.AddComponentParameter(19, "Items", item.Children);
 						tree.AddComponentParameter(20, "Value", context);
 						tree.AddComponentParameter(21, "Text", context.Text);
 						tree.AddComponentParameter(22, "Expanded", context.IsExpanded);
