@@ -10,6 +10,8 @@ namespace Management.Tests;
 /// <summary>The user settings pages, units of measurement and the cartable, through the program and the stand-in.</summary>
 public class SettingUsersTests
 {
+    public SettingUsersTests() => BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(5);
+
     private static IElement Button(IRenderedComponent<App> app, string text) =>
         app.FindAll("button").First(b => b.TextContent.Contains(text));
 
@@ -81,5 +83,101 @@ public class SettingUsersTests
         app.Find("form").Submit();
         app.WaitForAssertion(() => Assert.Equal("", host.Store.Users[0].GoogleKey));
         Says(app, host, ResourceMessage.RemoveGoogleAuthenticator);
+    }
+
+    [Fact]
+    public async Task ChangeEmail_sends_the_email_code_to_the_new_address_and_changes_it()
+    {
+        await using var host = new Host();
+        var app = Open(host, "/SettingUsers/ChangeEmail");
+        app.WaitForElement("#Users_EmailNew");
+        // The masked field reads keys through the browser's key interceptor, so the text is set on the field.
+        var field = app.FindComponent<MudTextField<string>>();
+        await app.InvokeAsync(() => field.Instance.SetText("new.admin@example.com"));
+        Verify(host, app);
+        Assert.Equal("new.admin@example.com", host.Store.Outbox.Last().To);
+        app.Find("form").Submit();
+        app.WaitForAssertion(() => Assert.EndsWith("/Home", host.Navigation.Uri));
+        Assert.Equal("new.admin@example.com", host.Store.Users[0].Email);
+        Assert.Equal("new.admin@example.com", CGeneral.UserInfo.Email);
+        Says(app, host, "Your Email was changed.");
+    }
+
+    [Fact]
+    public async Task ChangeUsername_refuses_a_short_or_taken_name_and_signs_in_again_under_the_new_one()
+    {
+        await using var host = new Host();
+        var admin = host.Store.Users[0];
+        admin.Mobile = 0; admin.Email = ""; admin.GoogleKey = "authenticator-key";
+        host.Store.Users.Add(new DalvevelApi.StubUser { UserId = 2, Username = "operator", Password = "x", IsActive = true });
+        var app = Open(host, "/SettingUsers/ChangeUsername");
+        foreach (var (name, refusal) in new[] { ("ab", "Username must be at least 3 characters long."), ("Operator", "This user name is already taken."), ("manager", null) })
+        {
+            app.WaitForElement("#Users_UsernameNew").Input(name);
+            app.Find("#GoogleGetCode").Change(new Totp(System.Text.Encoding.UTF8.GetBytes(admin.GoogleKey)).ComputeTotp());
+            app.Find("form").Submit();
+            if (refusal != null)
+                Says(app, host, refusal);
+        }
+        app.WaitForAssertion(() => Assert.EndsWith("/Login", host.Navigation.Uri));
+        Assert.Equal("manager", admin.Username);
+        app.WaitForElement("#LoginUsername").Change("manager");
+        app.Find("#LoginPassword").Change(Host.Password);
+        app.Find("form").Submit();
+        app.WaitForAssertion(() => Assert.EndsWith("/Home", host.Navigation.Uri));
+        Assert.Equal("manager", CGeneral.UserInfo.Username);
+    }
+
+    [Fact]
+    public async Task Profile_shows_the_users_card()
+    {
+        await using var host = new Host();
+        var app = Open(host, "/SettingUsers/Profile");
+        app.WaitForAssertion(() => Assert.Contains("0012345678", app.Find(".mud-main-content").TextContent));
+        Assert.Contains("1402/01/15", app.Find(".mud-main-content").TextContent);
+    }
+
+    /// <summary>Changes a field and waits until the page has taken the value.</summary>
+    private static void Type(IRenderedComponent<App> app, string field, string value)
+    {
+        app.Find(field).Change(value);
+        app.WaitForAssertion(() => Assert.Equal(value, app.Find(field).GetAttribute("value")));
+    }
+
+    /// <summary>Clicks the button of the table row that shows the text: 0 edit, 1 remove.</summary>
+    private static void Row(IRenderedComponent<App> app, string text, int button) =>
+        app.FindAll("tr").First(r => r.TextContent.Contains(text)).QuerySelectorAll("button")[button].Click();
+
+    [Fact]
+    public async Task Roles_refuses_a_code_out_of_range_or_taken_adds_a_role_with_its_menus_and_an_edit_keeps_them()
+    {
+        await using var host = new Host();
+        var app = Open(host, "/SettingUsers/Roles");
+        app.WaitForElement(".mud-treeview-item");
+        foreach (var (id, refusal) in new[] { ("100", "Id can be at most 99."), ("1", "This Id is already taken.") })
+        {
+            Type(app, "#UsersRoles_Id", id);
+            app.Find("form").Submit();
+            Says(app, host, refusal);
+        }
+        Type(app, "#UsersRoles_Id", "3");
+        app.Find("#UsersRoles_Name").Change("auditor");
+        app.Find("#UsersRoles_NameFa").Change("Auditor");
+        foreach (string menu in new[] { "Home", "Client home" })
+            app.FindAll(".mud-treeview-item").First(i => i.QuerySelector(".mud-treeview-item-label").TextContent == menu).QuerySelector("input").Change(true);
+        app.Find("form").Submit();
+        Yes(app);
+        app.WaitForAssertion(() => Assert.Contains(host.Store.Info.UsersRoles, r => r.Id == 3 && r.Name == "AUDITOR" && r.MenuAdmin == "1" && r.MenuClient == "101"));
+
+        app.WaitForAssertion(() => Assert.Contains("AUDITOR", app.Find("tbody").TextContent));
+        Row(app, "OPERATOR", 0);
+        app.WaitForAssertion(() => Assert.Equal("2", app.Find("#UsersRoles_Id").GetAttribute("value")));
+        Type(app, "#UsersRoles_NameFa", "Shop operator");
+        app.Find("form").Submit();
+        Yes(app);
+        app.WaitForAssertion(() => Assert.Contains(host.Store.Info.UsersRoles, r => r.Id == 2 && r.NameFa == "Shop operator"));
+        TableUsersRoles role = host.Store.Info.UsersRoles.First(r => r.Id == 2);
+        Assert.Equal(new[] { "1", "42" }, role.MenuAdmin.Split('|').Order());
+        Assert.Equal("", role.MenuClient);
     }
 }

@@ -18,11 +18,11 @@ public static partial class ResourceMessage
     public static string AlertId = "Enter a valid @@.";
     public static string AlertNationalNumber = "The national number @@ is not valid.";
     public static string AlertNotSelectedField = "Choose @@.";
-    public static string AlertNumberFieldLen = "@@ must be ## characters long.";
-    public static string AlertNumberFieldMinLen = "@@ must be at least ## characters long.";
+    public static string AlertNumberFieldLen = "## can be at most @@.";
+    public static string AlertNumberFieldMinLen = "## must be at least @@ characters long.";
     public static string AlertPrePhone = "The phone code is not valid.";
     public static string AlertSEA = "Enter the verification code.";
-    public static string AlertUserChange = "The @@ was changed to @@.";
+    public static string AlertUserChange = "Your @@ was changed.";
     public static string AlertUserIsActive = "Your account is not active.";
     public static string AlertUsername = "The user name is not valid.";
     public static string AlertVerification = "The @@ code is not valid.";

@@ -185,7 +185,7 @@ namespace Management.Pages.SettingUsers
 										activation.AddAttribute(115, "EmailHeader", "");
 										activation.AddAttribute(116, "EmailBody", "");
 										activation.AddAttribute(117, "EmailFooter", "");
-										activation.AddAttribute(118, "EmailFormType", FormType.None);
+										activation.AddAttribute(118, "EmailFormType", FormType.QueryVerification);
 										activation.AddAttribute(119, "SEA", SEA);
 										activation.AddAttribute(120, "InputUsername", "");
 										activation.AddAttribute(121, "InputUsernameNew", "");
