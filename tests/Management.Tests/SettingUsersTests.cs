@@ -180,4 +180,72 @@ public class SettingUsersTests
         Assert.Equal(new[] { "1", "42" }, role.MenuAdmin.Split('|').Order());
         Assert.Equal("", role.MenuClient);
     }
+
+    [Fact]
+    public async Task UnitMeasurements_refuses_a_taken_code_name_or_tax_id_adds_edits_and_removes_a_unit()
+    {
+        await using var host = new Host();
+        var app = Open(host, "/SettingAcc/UnitMeasurements");
+        app.WaitForAssertion(() => Assert.Contains("Kilogram", app.Find("tbody").TextContent));
+        foreach (var (id, name, taxId, refusal) in new[] { ("1", "Box", "1700", "This Row is already taken."), ("4", "Hour", "1700", "This Title is already taken."), ("4", "Box", "164", "This Tax id is already taken.") })
+        {
+            Type(app, "#MeasurementUnit_Id", id);
+            Type(app, "#MeasurementUnit_Name", name);
+            Type(app, "#MeasurementUnit_TaxId", taxId);
+            app.Find("form").Submit();
+            Says(app, host, refusal);
+        }
+        Type(app, "#MeasurementUnit_TaxId", "1700");
+        app.Find("form").Submit();
+        Yes(app);
+        app.WaitForAssertion(() => Assert.Contains("Box", app.Find("tbody").TextContent));
+        Assert.Contains(host.Store.Info.UnitMeasurement, u => u.Id == 4 && u.Name == "Box" && u.TaxId == "1700");
+
+        Row(app, "Box", 0);
+        app.WaitForAssertion(() => Assert.Equal("4", app.Find("#MeasurementUnit_Id").GetAttribute("value")));
+        Type(app, "#MeasurementUnit_Name", "Carton");
+        app.Find("form").Submit();
+        Yes(app);
+        app.WaitForAssertion(() => Assert.Contains("Carton", app.Find("tbody").TextContent));
+        Assert.Equal("Carton", host.Store.Info.UnitMeasurement.Single(u => u.Id == 4).Name);
+
+        Row(app, "Carton", 1);
+        Yes(app);
+        app.WaitForAssertion(() => Assert.DoesNotContain("Carton", app.Find("tbody").TextContent));
+        Assert.DoesNotContain(host.Store.Info.UnitMeasurement, u => u.Id == 4);
+    }
+
+    [Fact]
+    public async Task Cartable_refreshes_shared_data_and_lists_confirms_and_removes_purchases_by_year_and_payment()
+    {
+        await using var host = new Host();
+        // The seed's newest purchases are of 1405: move them to this Persian year.
+        int shift = (int.Parse(GPersionDate.FaTodays()[..4]) - 1405) * 10000;
+        host.Store.Purchases.ForEach(p => p.RegDate += shift);
+        var app = Open(host, "/Cartable");
+        app.WaitForAssertion(() => Assert.Contains("5001", app.Find("tbody").TextContent));
+        Button(app, ResourceLabel.RefreshSharedData).Click();
+        Says(app, host, ResourceMessage.Success);
+        Assert.DoesNotContain("5002", app.Find("tbody").TextContent);
+        Assert.DoesNotContain("4001", app.Find("tbody").TextContent);
+
+        Row(app, "5001", 0);
+        Yes(app);
+        app.WaitForAssertion(() => Assert.DoesNotContain("5001", app.Find("tbody").TextContent));
+        Assert.True(host.Store.Purchases.Single(p => p.OrderId == 5001).IsConfirm);
+
+        app.Find(".mud-switch input").Change(false);
+        app.WaitForAssertion(() => Assert.Contains("5002", app.Find("tbody").TextContent));
+        Assert.Contains("5003", app.Find("tbody").TextContent);
+        Assert.DoesNotContain("4002", app.Find("tbody").TextContent);
+        Row(app, "5002", 0);
+        Yes(app);
+        app.WaitForAssertion(() => Assert.DoesNotContain("5002", app.Find("tbody").TextContent));
+        Assert.DoesNotContain(host.Store.Purchases, p => p.OrderId == 5002);
+
+        var year = app.FindComponent<MudSelect<int>>();
+        await app.InvokeAsync(() => year.Instance.ValueChanged.InvokeAsync(year.Instance.Value - 1));
+        app.WaitForAssertion(() => Assert.Contains("4002", app.Find("tbody").TextContent));
+        Assert.DoesNotContain("5003", app.Find("tbody").TextContent);
+    }
 }
