@@ -144,7 +144,7 @@ namespace Management.Pages.SettingUsers
 										field.AddAttribute(85, "RequiredError", "");
 										field.AddAttribute(86, "Immediate", true);
 										field.AddAttribute(87, "MaxLength", 80);
-										field.AddAttribute(88, "InputType", InputType.Email);
+										field.AddAttribute(88, "InputType", InputType.Text);
 										field.AddAttribute(89, "Mask", RegexMask.Email());
 										field.AddAttribute(90, "Variant", MudThemes._Variant);
 										field.AddAttribute(91, "Margin", MudThemes._Margin);
