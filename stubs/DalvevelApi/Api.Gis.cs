@@ -1,4 +1,4 @@
-// Part of the stand-in for the Management backend API: countries, states and cities.
+// Part of the stand-in for the Management backend API: countries, states and cities (reads and saves).
 using GEntitieLite;
 
 namespace DalvevelApi;
@@ -50,5 +50,33 @@ public partial class Api
     {
         string[] parts = Value.Split('|');
         return Ok(Store.CityViews(int.Parse(parts[0]), parts.Length > 1 ? int.Parse(parts[1]) : 0).ToHashSet());
+    }
+}
+
+public partial class Api
+{
+    /// <summary>A country: no two share an id or a name; it is not removed while it has states.</summary>
+    public GGet SettingGeneral() => Save(Store.Countries, (a, b) => a.Id == b.Id, (a, b) => SameText(a.Name, b.Name) || SameText(a.NameFa, b.NameFa),
+        c => Store.States.Count(s => s.CountryId == c.Id));
+
+    /// <summary>A state of an existing country: no two of one country share a name; it is not removed while it has cities.</summary>
+    public GGet TableStates()
+    {
+        TableStates state = Read<TableStates>().Row;
+        if (state != null && !Store.Countries.Any(c => c.Id == state.CountryId))
+            return Fail("There is no such country.");
+        return Save(Store.States, (a, b) => a.CountryId == b.CountryId && a.StatesId == b.StatesId,
+            (a, b) => a.CountryId == b.CountryId && (SameText(a.Name, b.Name) || SameText(a.NameFa, b.NameFa)),
+            s => Store.Cities.Count(c => c.CountryId == s.CountryId && c.StatesId == s.StatesId));
+    }
+
+    /// <summary>A city of an existing state: no two of one state share a name.</summary>
+    public GGet Setting()
+    {
+        TableCity city = Read<TableCity>().Row;
+        if (city != null && !Store.States.Any(s => s.CountryId == city.CountryId && s.StatesId == city.StatesId))
+            return Fail("There is no such state.");
+        return Save(Store.Cities, (a, b) => a.CountryId == b.CountryId && a.StatesId == b.StatesId && a.CityId == b.CityId,
+            (a, b) => a.CountryId == b.CountryId && a.StatesId == b.StatesId && (SameText(a.Name, b.Name) || SameText(a.NameFa, b.NameFa)));
     }
 }

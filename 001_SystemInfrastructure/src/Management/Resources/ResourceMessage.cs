@@ -9,7 +9,7 @@ public static partial class ResourceMessage
     public static string AlertAccessPage = "You have no access to this page.";
     public static string AlertCustomerFind = "No customer was found with the national number @@.";
     public static string AlertDelete = "It cannot be removed.";
-    public static string AlertDeleteDetail = "It cannot be removed while it has ## @@.";
+    public static string AlertDeleteDetail = "## is @@.";
     public static string AlertEmail = "The e-mail address is not valid.";
     public static string AlertFileSelect = "Choose a file of the allowed type.";
     public static string AlertFileSize = "The file is larger than @@.";
@@ -18,7 +18,7 @@ public static partial class ResourceMessage
     public static string AlertId = "Enter a valid @@.";
     public static string AlertNationalNumber = "The national number @@ is not valid.";
     public static string AlertNotSelectedField = "Choose @@.";
-    public static string AlertNumberFieldLen = "@@ must be ## characters long.";
+    public static string AlertNumberFieldLen = "## must not be more than @@.";
     public static string AlertNumberFieldMinLen = "@@ must be at least ## characters long.";
     public static string AlertPrePhone = "The phone code is not valid.";
     public static string AlertSEA = "Enter the verification code.";

@@ -189,7 +189,7 @@ public class Bank : ComponentBase
 				cellBuilder.AddComponentParameter(77, "Row", true);
 				cellBuilder.AddAttribute(78, "ChildContent", (RenderFragment)(stackBuilder =>
 				{
-					stackBuilder.OpenComponent<MudChip>(79);
+					stackBuilder.OpenComponent<MudChip<string>>(79);
 					// The chip shows active state by icon and color only; the text is the id.
 					stackBuilder.AddComponentParameter(80, "Icon", context.IsActive ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 					stackBuilder.AddComponentParameter(81, "IconColor", context.IsActive ? Color.Success : Color.Error);
@@ -294,7 +294,7 @@ public class Bank : ComponentBase
 			// This id is what OnSubmit focuses when the country is missing or has id 0.
 			itemBuilder.AddComponentParameter(136, "id", $"{InputProperty}{nameof(CountryItem)}");
 			itemBuilder.AddComponentParameter(137, "Label", ResourceLabel.Country);
-			itemBuilder.AddComponentParameter(138, "SearchFunc", (Func<string, Task<IEnumerable<ViewCounties>>>)CGeneral.CountrySearch);
+			itemBuilder.AddComponentParameter(138, "SearchFunc", (Func<string, CancellationToken, Task<IEnumerable<ViewCounties>>>)((s, ct) => CGeneral.CountrySearch(s)));
 			// Shows the Persian name, falling back to Name when NameFa is empty, followed by the
 			// count in brackets. For example, Name "X" with empty NameFa and 31 states reads "X
 			// (31)". A null value gives null text, which leaves the box empty.
@@ -361,8 +361,8 @@ public class Bank : ComponentBase
 			itemBuilder.AddComponentParameter(179, "ThumbIconColor", gBank.IsActive ? Color.Success : Color.Error);
 			itemBuilder.AddComponentParameter(180, "LabelPosition", LabelPosition.End);
 			itemBuilder.AddComponentParameter(181, "Class", MudThemes._Dense ? string.Empty : "pt-3");
-			itemBuilder.AddComponentParameter(182, "Checked", gBank.IsActive);
-			itemBuilder.AddComponentParameter(183, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => gBank.IsActive = value));
+			itemBuilder.AddComponentParameter(182, "Value", gBank.IsActive);
+			itemBuilder.AddComponentParameter(183, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => gBank.IsActive = value));
 			itemBuilder.CloseComponent();
 		}));
 		builder.CloseComponent();
@@ -694,7 +694,7 @@ public class Bank : ComponentBase
 			stackBuilder.AddComponentParameter(391, "Outlined", true);
 			stackBuilder.AddAttribute(392, "ChildContent", (RenderFragment)(paperBuilder =>
 			{
-				paperBuilder.OpenComponent<MudList>(393);
+				paperBuilder.OpenComponent<MudList<string>>(393);
 				paperBuilder.AddComponentParameter(394, "Dense", MudThemes._Dense);
 				paperBuilder.AddComponentParameter(395, "Class", "direction-ltr");
 				paperBuilder.AddAttribute(396, "ChildContent", (RenderFragment)(listBuilder =>
@@ -704,10 +704,10 @@ public class Bank : ComponentBase
 					// enumerated.
 					foreach (var _Card in gBankCard)
 					{
-						listBuilder.OpenComponent<MudListItem>(397);
+						listBuilder.OpenComponent<MudListItem<string>>(397);
 						listBuilder.AddComponentParameter(398, "Dense", (bool?)MudThemes._Dense);
 						listBuilder.AddComponentParameter(399, "IconSize", MudThemes._Size);
-						listBuilder.AddComponentParameter(400, "AdornmentColor", Color.Info);
+						listBuilder.AddComponentParameter(400, "ExpandIconColor", Color.Info);
 						listBuilder.AddAttribute(401, "ChildContent", (RenderFragment)(itemBuilder =>
 						{
 							itemBuilder.OpenComponent<MudTooltip>(402);
@@ -984,7 +984,7 @@ public class Bank : ComponentBase
 		gBankList = CGeneral.SetInfo is not null
 			? [.. CGeneral.SetInfo.Banks
 				.OrderByDescending(P => P.IsActive)
-				.OrderBy(P => P.Id)]
+				.ThenBy(P => P.Id)]
 			: [];
 		// Each reset gives the blank record a new Guid. OnSubmit keeps it only in edit mode and
 		// otherwise makes another one.

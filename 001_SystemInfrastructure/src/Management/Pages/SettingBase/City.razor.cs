@@ -1,11 +1,5 @@
 using System.Text.Json;
-using globs;
-using GPes.Shared;
-using GPes.Shared.General;
-using GPesLite;
 using Management.Layout;
-using Management.Shared;
-using MicroServices.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
@@ -196,7 +190,7 @@ public partial class City
         // focus.
         if (gCity.CityId > 9999)
         {
-            CGeneral.OnSnackbar(ResourceMessage.AlertNumberFieldLen.Replace("@@", "999").Replace("##", ResourceLabel.Id), Severity.Warning);
+            CGeneral.OnSnackbar(ResourceMessage.AlertNumberFieldLen.Replace("@@", "9999").Replace("##", ResourceLabel.Id), Severity.Warning);
             await CGeneral.SetFocus(InputProperty + nameof(gCity.CityId).ToString());
             return;
         }

@@ -1,8 +1,6 @@
 using Management.Layout;
 using MudBlazor;
 using System.Text.Json;
-using Management.BackEnd;
-using GPlate.Base;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -145,7 +143,7 @@ namespace Management.Pages.SettingBase
 					cell.AddAttribute(2, "Spacing", 1);
 					cell.AddAttribute(3, "ChildContent", (RenderFragment)(stack =>
 					{
-						stack.OpenComponent<MudChip>(0);
+						stack.OpenComponent<MudChip<string>>(0);
 						// A LatLon of two characters or fewer is shown as having no location, so
 						// an empty value gets the "off" icon. The chip still opens the map when
 						// clicked.
@@ -305,8 +303,8 @@ namespace Management.Pages.SettingBase
 			builder.AddAttribute(2, "ThumbIcon", gCountry.IsDisplay ? Icons.Material.Filled.Done : Icons.Material.Filled.Close);
 			builder.AddAttribute(3, "ThumbIconColor", gCountry.IsDisplay ? Color.Success : Color.Error);
 			builder.AddAttribute(4, "Class", MudThemes._Dense ? string.Empty : "pt-3");
-			builder.AddAttribute(5, "Checked", gCountry.IsDisplay);
-			builder.AddAttribute(6, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool value) => gCountry.IsDisplay = value));
+			builder.AddAttribute(5, "Value", gCountry.IsDisplay);
+			builder.AddAttribute(6, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) => gCountry.IsDisplay = value));
 			builder.CloseComponent();
 		};
 

@@ -143,7 +143,7 @@ namespace Management.Pages.SettingBase
 			}
 			if (gStates.StatesId > 9999)
 			{
-				CGeneral.OnSnackbar(ResourceMessage.AlertNumberFieldLen.Replace("@@", "999").Replace("##", ResourceLabel.Id), Severity.Warning);
+				CGeneral.OnSnackbar(ResourceMessage.AlertNumberFieldLen.Replace("@@", "9999").Replace("##", ResourceLabel.Id), Severity.Warning);
 				await CGeneral.SetFocus(InputProperty + "StatesId");
 				return;
 			}
