@@ -44,7 +44,7 @@ public partial class Api
         return user == null ? Fail("No such user.") : Ok(JsonSerializer.Deserialize<View_Users>(JsonSerializer.Serialize<UserOnlineData>(user)));
     }
 
-    public GGet GetManagementInfo() => Ok(Store.Info);
+    public GGet GetManagementInfo() => Ok(Store.Menus());
 
     public GGet GetManagementCategory() => Ok(Store.Category);
 

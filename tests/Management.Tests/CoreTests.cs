@@ -24,7 +24,7 @@ public class CoreTests
     public async Task The_layout_draws_the_menu_from_the_servers_tree()
     {
         await using var host = new Host();
-        host.Store.Info.MenuAdminTree.First(m => m.Text == "Customers").Text = "Clients from the server";
+        host.Store.Info.MenuAdmin.First(m => m.Text == "Customers").Text = "Clients from the server";
         var app = host.SignIn();
         app.WaitForAssertion(() => Assert.Contains("Clients from the server", app.Find(".mud-drawer").TextContent));
         Assert.Contains("Dalvevel Management", app.Find(".mud-drawer").TextContent);

@@ -91,7 +91,7 @@ public static partial class ResourceLabel
     public static string LinkAddress = "Link address";
     public static string LinkForm = "Link form";
     public static string Logo = "Logo";
-    public static string Menu = "Add child|Edit|Remove";
+    public static string Menu = "Admin menu|Client menu";
     public static string MenuAdmin = "Menu admin";
     public static string MenuClient = "Menu client";
     public static string Menu_Up = "Menu up";

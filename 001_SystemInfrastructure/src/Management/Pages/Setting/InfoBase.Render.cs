@@ -1,6 +1,5 @@
 using GEntitieLite;
 using Management.Layout;
-using Management.Tools;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

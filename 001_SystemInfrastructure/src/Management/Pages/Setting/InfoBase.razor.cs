@@ -1,5 +1,4 @@
 using GEntitieLite;
-using Management.Tools;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using System.Text.Json;

@@ -1,5 +1,4 @@
 using System.Text.Json;
-using GEntitieLite.Dtos.Setting;
 using Management.Layout;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

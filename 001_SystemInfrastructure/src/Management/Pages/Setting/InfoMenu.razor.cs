@@ -11,7 +11,6 @@ using MudBlazor;
 using GEntitieLite;
 using Management;
 using Management.Layout;
-using Management.Models;
 
 
 namespace Management.Pages.Setting
@@ -163,15 +162,16 @@ namespace Management.Pages.Setting
 			builder.CloseComponent();
 		}
 
-		private void BuildMenuTree(RenderTreeBuilder builder, int Type, object items, bool hover, string separator)
+		private void BuildMenuTree(RenderTreeBuilder builder, int Type, IEnumerable<GMenuTree> items, bool hover, string separator)
 		{
 			builder.OpenComponent<MudTreeView<GMenuTree>>(0);
-			builder.AddComponentParameter(1, "Items", items);
+			builder.AddComponentParameter(1, "Items", TreeItems(items));
 			builder.AddComponentParameter(2, "Hover", hover);
-			builder.AddComponentParameter(3, "ItemTemplate", (RenderFragment<GMenuTree>)(context => treeItem =>
+			builder.AddComponentParameter(3, "ItemTemplate", (RenderFragment<TreeItemData<GMenuTree>>)(item => treeItem =>
 			{
+				GMenuTree context = item.Value;
 				treeItem.OpenComponent<MudTreeViewItem<GMenuTree>>(0);
-				treeItem.AddComponentParameter(1, "Items", context.TreeItems);
+				treeItem.AddComponentParameter(1, "Items", item.Children);
 				treeItem.AddComponentParameter(2, "Expanded", context.IsExpanded);
 				treeItem.AddComponentParameter(3, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => { context.IsExpanded = value; }));
 				treeItem.AddComponentParameter(4, "Content", (RenderFragment)(node => BuildMenuNode(node, Type, context, separator)));
@@ -179,6 +179,9 @@ namespace Management.Pages.Setting
 			}));
 			builder.CloseComponent();
 		}
+
+		// MudBlazor 7 takes a tree as TreeItemData: each node wraps its GMenuTree and its children.
+		private static List<TreeItemData<GMenuTree>> TreeItems(IEnumerable<GMenuTree> tree) => tree.Select(P => new TreeItemData<GMenuTree> { Value = P, Children = TreeItems(P.TreeItems) }).ToList();
 
 		private void BuildMenuNode(RenderTreeBuilder builder, int Type, GMenuTree context, string separator)
 		{
@@ -320,8 +323,8 @@ namespace Management.Pages.Setting
 						item.AddComponentParameter(2, "ThumbIcon", isDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 						item.AddComponentParameter(3, "ThumbIconColor", isDisplay ? Color.Success : Color.Error);
 						item.AddComponentParameter(4, "Class", MudThemes._Dense ? string.Empty : "pt-3");
-						item.AddComponentParameter(5, "Checked", isDisplay);
-						item.AddComponentParameter(6, "CheckedChanged", EventCallback.Factory.Create<bool>(this, isDisplayChanged));
+						item.AddComponentParameter(5, "Value", isDisplay);
+						item.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<bool>(this, isDisplayChanged));
 						item.CloseComponent();
 					});
 

@@ -1,5 +1,4 @@
 using GEntitieLite;
-using Management.Helpers;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -50,7 +49,7 @@ namespace Management.Pages.Setting
                                 // The icon shows the mode a click switches to: the first icon
                                 // while editing (Step 1), the code-brackets icon while previewing.
                                 __builder5.AddComponentParameter(18, "StartIcon", gMessage.Step == 1 ? "<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><path d=\"M3.5,9H5v6H3.5v-2.5h-2V15H0V9h1.5v2h2V9z M17.5,9H13c-0.55,0-1,0.45-1,1v5h1.5v-4.5h1V14H16v-3.51h1V15h1.5v-5 C18.5,9.45,18.05,9,17.5,9z M11,9H6v1.5h1.75V15h1.5v-4.5H11V9z M24,15v-1.5h-2.5V9H20v6H24z\"/></g>" : "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M9.4 16.6L4.8 12l4.6-4.6L8 6l-6 6 6 6 1.4-1.4zm5.2 0l4.6-4.6-4.6-4.6L16 6l6 6-6 6-1.4-1.4z\"/>");
-                                __builder5.AddComponentParameter(19, "DisableElevation", true);
+                                __builder5.AddComponentParameter(19, "DropShadow", false);
                                 __builder5.AddComponentParameter(20, "Color", Color.Info);
                                 __builder5.AddComponentParameter(21, "Size", Size.Small);
                                 __builder5.CloseComponent();
