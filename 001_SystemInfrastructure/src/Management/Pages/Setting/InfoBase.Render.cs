@@ -106,7 +106,7 @@ namespace Management.Pages.Setting
 			AddItem(grid, 10, Input<MudTextField<string>>("Site", ResourceLabel.Site, gInfoBase.Site, v => gInfoBase.Site = v,
 				required: true, maxLength: 80, inputType: InputType.Url, icon: IconSite, ltr: true), sm: 6, md: 6, lg: 4);
 			AddItem(grid, 11, Input<MudTextField<string>>("Email", ResourceLabel.Email, gInfoBase.Email, v => gInfoBase.Email = v,
-				required: true, maxLength: 80, inputType: InputType.Email, mask: RegexMask.Email("Ex. user@domain.com"), icon: IconEmail), sm: 6, md: 6, lg: 4);
+				required: true, maxLength: 80, mask: RegexMask.Email("Ex. user@domain.com"), icon: IconEmail), sm: 6, md: 6, lg: 4);
 
 			AddItem(grid, 12, Input<MudTextField<string>>("Motto", ResourceLabel.Motto, gInfoBase.Motto, v => gInfoBase.Motto = v), sm: 6, md: 6, lg: 6);
 			AddItem(grid, 13, Input<MudTextField<string>>("MottoHtml", ResourceLabel.Motto, gInfoBase.MottoHtml, v => gInfoBase.MottoHtml = v,

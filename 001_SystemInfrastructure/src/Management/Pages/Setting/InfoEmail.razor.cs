@@ -183,7 +183,6 @@ public class InfoEmail : ComponentBase
 			field.AddAttribute(2, "Label", ResourceLabel.Email);
 			field.AddAttribute(3, "Required", true);
 			field.AddAttribute(4, "RequiredError", ResourceMessage.FieldEmpty);
-			field.AddAttribute(5, "InputType", InputType.Email);
 			field.AddAttribute(6, "Mask", (IMask)RegexMask.Email("Ex. user@domain.com"));
 			field.AddAttribute(7, "Variant", MudThemes._Variant);
 			field.AddAttribute(8, "Margin", MudThemes._Margin);
