@@ -53,7 +53,7 @@ public partial class GInfoBase
     public string NationalID { get; set; } = "";
     public string TaxEconomic { get; set; } = "";
     public string MemoryId { get; set; } = "";
-    public int TaxIsType { get; set; }
+    public int TaxIsType { get; set; } = 1;
     public int TaxIsSend { get; set; }
     public string Site { get; set; } = "";
     public string Email { get; set; } = "";
