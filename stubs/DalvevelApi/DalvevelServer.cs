@@ -43,6 +43,9 @@ public static class DalvevelServer
         Session session;
         lock (store)
         {
+            // An empty TGJU setting names this server's own list, at the origin the app reached it by.
+            if (store.Info.ApiWeb.TgjuService.Length == 0)
+                store.Info.ApiWeb.TgjuService = $"{request.Scheme}://{request.Host}/tgju";
             session = store.Session(bearer);
             reply = parts == null || parts.Length < 3
                 ? Api.Fail("Bad request.")

@@ -1,5 +1,4 @@
 using GEntitieLite;
-using Management.Repository;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;

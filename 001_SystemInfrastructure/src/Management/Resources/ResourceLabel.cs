@@ -33,7 +33,7 @@ public static partial class ResourceLabel
     public static string Buy = "Buy";
     public static string Capital = "Capital|Capital city";
     public static string CartableForm = "Cartable form";
-    public static string CategoryType = "Gold|Gold coins|Currencies|Crypto|Prices";
+    public static string CategoryType = "Wallets|Crypto assets|Currencies|Gold|Gold coins";
     public static string Change = "Change";
     public static string Choose = "Choose";
     public static string City = "City";

@@ -163,7 +163,7 @@ namespace Management.Pages.SettingService
 				cell.AddComponentParameter(2, "Spacing", 1);
 				cell.AddAttribute(3, "ChildContent", (RenderFragment)(stack =>
 				{
-					stack.OpenComponent<MudChip>(0);
+					stack.OpenComponent<MudChip<string>>(0);
 					stack.AddComponentParameter(1, "Icon", item.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 					stack.AddComponentParameter(2, "IconColor", item.IsDisplay ? Color.Success : Color.Error);
 					stack.AddComponentParameter(3, "Size", MudThemes._Size);
@@ -334,7 +334,7 @@ namespace Management.Pages.SettingService
 		{
 			builder.OpenComponent<MudAutocomplete<CategoryRoot>>(0);
 			builder.AddComponentParameter(1, "Label", label);
-			builder.AddComponentParameter(2, "SearchFunc", new Func<string, Task<IEnumerable<CategoryRoot>>>(e => CategorySearch(categoryType, e)));
+			builder.AddComponentParameter(2, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<CategoryRoot>>>((e, token) => CategorySearch(categoryType, e)));
 			// Null maps to a null string and a null Name to "", so the autocomplete can tell no
 			// selection apart from an empty name.
 			builder.AddComponentParameter(3, "ToStringFunc", new Func<CategoryRoot, string>(v => v != null ? v.Name ?? "" : null));
@@ -360,8 +360,8 @@ namespace Management.Pages.SettingService
 			builder.AddComponentParameter(1, "Label", gArz.IsDisplay ? ResourceLabel.IsDisplay.Split("|")[0] : ResourceLabel.IsDisplay.Split("|")[1]);
 			builder.AddComponentParameter(2, "ThumbIcon", gArz.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 			builder.AddComponentParameter(3, "ThumbIconColor", gArz.IsDisplay ? Color.Success : Color.Error);
-			builder.AddComponentParameter(4, "Checked", gArz.IsDisplay);
-			builder.AddComponentParameter(5, "CheckedChanged", EventCallback.Factory.Create<bool>(this, v => gArz.IsDisplay = v));
+			builder.AddComponentParameter(4, "Value", gArz.IsDisplay);
+			builder.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, v => gArz.IsDisplay = v));
 			builder.CloseComponent();
 		}
 		private void BuildButtons(RenderTreeBuilder builder)

@@ -264,7 +264,7 @@ namespace Management.Pages.SettingService
 						text.AddContent(96, " : ");
 						text.AddContent(97, context.RowNo);
 						text.AddMarkupContent(98, "<br>");
-						text.AddContent(99, ResourceLabel.Symbol);
+						text.AddContent(99, context.Symbol);
 						text.AddContent(100, " / ");
 						text.AddContent(101, context.NameFa);
 					}));

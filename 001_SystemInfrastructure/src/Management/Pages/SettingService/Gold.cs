@@ -9,11 +9,9 @@ namespace Management.Pages.SettingService
 	using System.Linq;
 	using System.Threading.Tasks;
 	using Microsoft.AspNetCore.Components;
-	using CBaseShareClient.Class;
-	using CGeneral;
+	using static CGeneral;
 	using static MudBlazor.CategoryTypes;
 	using System.Text.Json;
-	using Management.Pages.ConfigService;
 	using Management.Pages.SettingService;
 #nullable restore
 	/// <summary>
@@ -66,7 +64,7 @@ namespace Management.Pages.SettingService
 							__builder4.AddComponentParameter(21, "Class", "order-last order-sm-last order-md-last order-lg-first");
 							__builder4.AddAttribute(22, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
 								__builder5.OpenComponent<MudBlazor.MudTable<TableGold>>(23);
-								__builder5.AddComponentParameter(24, "Items", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<Management.Pages.SettingService.TableGold>>(gGoldList));
+								__builder5.AddComponentParameter(24, "Items", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<TableGold>>(gGoldList));
 								__builder5.AddComponentParameter(25, "Loading", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(MudThemes.Table_Loading));
 								__builder5.AddComponentParameter(26, "LoadingProgressColor", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Inherit));
 								__builder5.AddComponentParameter(27, "FixedHeader", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
@@ -145,7 +143,7 @@ namespace Management.Pages.SettingService
 										__builder7.AddComponentParameter(77, "Spacing", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Int32>(1));
 										__builder7.AddComponentParameter(78, "Class", "pt-1");
 										__builder7.AddAttribute(79, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) => {
-											__builder8.OpenComponent<MudBlazor.MudChip>(80);
+											__builder8.OpenComponent<MudBlazor.MudChip<string>>(80);
 											// The chip icon and color show whether the item is
 											// displayed, and the chip text is the row number.
 											__builder8.AddComponentParameter(81, "Icon", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(context.IsDisplay ? @"<path d=""M0 0h24v24H0z"" fill=""none""/><path d=""M9 16.2L4.8 12l-1.4 1.4L9 19 21 7l-1.4-1.4L9 16.2z""/>" : @"<path d=""M0 0h24v24H0z"" fill=""none""/><path d=""M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z""/>"));
@@ -264,7 +262,7 @@ namespace Management.Pages.SettingService
 												// ServiceCode label followed by the Gold label;
 												// OnSubmit uses the same part in its messages.
 												__builder9.AddComponentParameter(154, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(ResourceLabel.ServiceCode.Split("|")[1] + " " + ResourceLabel.Gold));
-												__builder9.AddComponentParameter(155, "SearchFunc", new System.Func<System.String, System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<Management.Pages.ConfigService.CategoryRoot>>>(CategorySearch));
+												__builder9.AddComponentParameter(155, "SearchFunc", new System.Func<System.String, System.Threading.CancellationToken, System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<CategoryRoot>>>((value, token) => CategorySearch(value)));
 												// A null category shows as null and a category
 												// without a name shows as empty text.
 												__builder9.AddComponentParameter(156, "ToStringFunc", new System.Func<CategoryRoot, System.String>((v) => { if (v == null) return null; string res = v.Name; if (res == null) return ""; else return res; }));
@@ -283,8 +281,8 @@ namespace Management.Pages.SettingService
 												__builder9.AddComponentParameter(165, "AnchorOrigin", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Origin>(MudBlazor.Origin.BottomCenter));
 												__builder9.AddComponentParameter(166, "IconSize", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Size>(MudThemes._Size));
 												__builder9.AddComponentParameter(167, "FullWidth", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
-												__builder9.AddComponentParameter(168, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Management.Pages.ConfigService.CategoryRoot>(ServiceGold));
-												__builder9.AddComponentParameter(169, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Management.Pages.ConfigService.CategoryRoot>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Management.Pages.ConfigService.CategoryRoot>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => ServiceGold = __value, ServiceGold))));
+												__builder9.AddComponentParameter(168, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CategoryRoot>(ServiceGold));
+												__builder9.AddComponentParameter(169, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<CategoryRoot>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<CategoryRoot>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => ServiceGold = __value, ServiceGold))));
 												__builder9.CloseComponent();
 											}
 											));
@@ -461,10 +459,10 @@ namespace Management.Pages.SettingService
 			gGold.NameFa = _Category.NameFa;
 			gGold.ServiceCode = _Category.ServiceCode;
 			gGold.IsDisplay = _Category.IsDisplay;
-			// A stored link is only looked up when ServiceCode is longer than one character, and
+			// A stored link is only looked up when ServiceCode is not empty, and
 			// int.Parse requires it to hold digits only; if no category in gCategoryList has that
 			// Id, ServiceGold stays null and OnSubmit will ask for a new selection before saving.
-			if (gGold.ServiceCode.Length - 1 != 0)
+			if (gGold.ServiceCode.Length != 0)
 				ServiceGold = gCategoryList.FirstOrDefault(P => P.Id == int.Parse(gGold.ServiceCode));
 			StateHasChanged();
 			// Focus goes to the Name field when editing, because the row number usually stays the
@@ -688,8 +686,8 @@ namespace __Blazor.Management.Pages.SettingService.Gold
         __builder.AddAttribute(__seq0, "Label", __arg0);
         __builder.AddAttribute(__seq1, "ThumbIcon", __arg1);
         __builder.AddAttribute(__seq2, "Color", __arg2);
-        __builder.AddAttribute(__seq3, "Checked", __arg3);
-        __builder.AddAttribute(__seq4, "CheckedChanged", __arg4);
+        __builder.AddAttribute(__seq3, "Value", __arg3);
+        __builder.AddAttribute(__seq4, "ValueChanged", __arg4);
         __builder.CloseComponent();
         }
     }

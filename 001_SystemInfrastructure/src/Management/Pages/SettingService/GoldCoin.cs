@@ -179,7 +179,7 @@ namespace Management.Pages.SettingService
 					cell.AddComponentParameter(2, "Spacing", 1);
 					cell.AddAttribute(3, "ChildContent", (RenderFragment)(stack =>
 					{
-						stack.OpenComponent<MudChip>(0);
+						stack.OpenComponent<MudChip<string>>(0);
 						stack.AddComponentParameter(1, "Icon", context.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 						stack.AddComponentParameter(2, "IconColor", context.IsDisplay ? Color.Success : Color.Error);
 						stack.AddComponentParameter(3, "Size", MudThemes._Size);
@@ -270,7 +270,7 @@ namespace Management.Pages.SettingService
 						{
 							item.OpenComponent<MudAutocomplete<CategoryRoot>>(0);
 							item.AddComponentParameter(1, "Label", ResourceLabel.ServiceCode.Split("|")[1] + " " + ResourceLabel.GoldCoin);
-							item.AddComponentParameter(2, "SearchFunc", new Func<string, Task<IEnumerable<CategoryRoot>>>(ServiceSearch));
+							item.AddComponentParameter(2, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<CategoryRoot>>>((value, token) => ServiceSearch(value)));
 							// A null selection maps to null text and a selected item with no Name
 							// maps to an empty string.
 							item.AddComponentParameter(3, "ToStringFunc", new Func<CategoryRoot, string>(v => v != null ? v.Name ?? "" : null));
@@ -343,8 +343,8 @@ namespace Management.Pages.SettingService
 							item.AddComponentParameter(1, "Label", gGoldCoin.IsDisplay ? ResourceLabel.IsDisplay.Split("|")[0] : ResourceLabel.IsDisplay.Split("|")[1]);
 							item.AddComponentParameter(2, "ThumbIcon", gGoldCoin.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
 							item.AddComponentParameter(3, "ThumbIconColor", gGoldCoin.IsDisplay ? Color.Success : Color.Error);
-							item.AddComponentParameter(4, "Checked", gGoldCoin.IsDisplay);
-							item.AddComponentParameter(5, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => gGoldCoin.IsDisplay = value));
+							item.AddComponentParameter(4, "Value", gGoldCoin.IsDisplay);
+							item.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => gGoldCoin.IsDisplay = value));
 							item.CloseComponent();
 						}));
 						grid.CloseComponent();
@@ -460,7 +460,7 @@ namespace Management.Pages.SettingService
 			// selection. Otherwise the stored ServiceCode is parsed as an integer and matched
 			// against CategoryRoot.Id.
 			ServiceGoldCoin = null;
-			if (gGoldCoin.ServiceCode.Length - 1 != 0)
+			if (gGoldCoin.ServiceCode.Length != 0)
 				ServiceGoldCoin = gCategoryList.FirstOrDefault(P => P.Id == int.Parse(gGoldCoin.ServiceCode));
 
 			StateHasChanged();

@@ -196,7 +196,7 @@ namespace Management.Pages.SettingService
                     cell.AddComponentParameter(52, "Spacing", 1);
                     cell.AddAttribute(53, "ChildContent", new RenderFragment(stack =>
                     {
-                        stack.OpenComponent<MudChip>(54);
+                        stack.OpenComponent<MudChip<string>>(54);
                         stack.AddComponentParameter(55, "Icon", context.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
                         stack.AddComponentParameter(56, "IconColor", context.IsDisplay ? Color.Success : Color.Error);
                         stack.AddComponentParameter(57, "Size", MudThemes._Size);
@@ -455,8 +455,8 @@ namespace Management.Pages.SettingService
                 item.AddComponentParameter(1, "Label", gWallet.IsDisplay ? ResourceLabel.IsDisplay.Split("|")[0] : ResourceLabel.IsDisplay.Split("|")[1]);
                 item.AddComponentParameter(2, "ThumbIcon", gWallet.IsDisplay ? Icons.Material.Filled.Check : Icons.Material.Filled.Close);
                 item.AddComponentParameter(3, "ThumbIconColor", gWallet.IsDisplay ? Color.Success : Color.Error);
-                item.AddComponentParameter(4, "Checked", gWallet.IsDisplay);
-                item.AddComponentParameter(5, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => gWallet.IsDisplay = value));
+                item.AddComponentParameter(4, "Value", gWallet.IsDisplay);
+                item.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => gWallet.IsDisplay = value));
                 item.CloseComponent();
             });
 
