@@ -40,7 +40,7 @@ public class CoreTests
 
         CGeneral.UserInfo.Permission.Remove("Home");
         Assert.False(CGeneral.UserFormPermission().Result);
-        Assert.EndsWith("/Error", host.Navigation.Uri);
+        app.WaitForAssertion(() => Assert.EndsWith("/Error", host.Navigation.Uri));
 
         // The Error page renews the session (and with it the permissions) before the next check.
         app.WaitForAssertion(() => Assert.Contains("Home", CGeneral.UserInfo.Permission));
@@ -48,7 +48,7 @@ public class CoreTests
         app.WaitForAssertion(() => Assert.Contains("Dalvevel Management", app.Find(".mud-main-content").TextContent));
         CGeneral.TokenDalvevel.ExpiresToken = 1;
         Assert.False(CGeneral.UserFormPermission().Result);
-        Assert.EndsWith("/Login", host.Navigation.Uri);
+        app.WaitForAssertion(() => Assert.EndsWith("/Login", host.Navigation.Uri));
         Assert.Equal(0, CGeneral.UserInfo.UserId);
     }
 
