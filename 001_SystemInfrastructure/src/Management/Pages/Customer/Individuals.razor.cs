@@ -1,4 +1,3 @@
-using GEntitieDashboard;
 using GEntitieLite;
 using Management.Layout;
 using Microsoft.AspNetCore.Components;
@@ -740,7 +739,7 @@ namespace Management.Pages.Customer
             AddItem(grid, 12, 8, 9, 0, item => AddField(item, ResourceLabel.AddressOffice, false, gCustomer.OfficeAddress));
             AddItem(grid, 12, 6, 3, 0, item => AddField(item, ResourceLabel.Mobile, true, gCustomer.Mobile));
             AddItem(grid, 12, 6, 3, 0, item => AddField(item, ResourceLabel.Email, true, gCustomer.Email));
-            AddItem(grid, 12, 6, 3, 0, item => AddSelect<int>(item, "IsAlive", ResourceLabel.Status, false, CustomerData.IsAliveHaghogi(), key => key, gCustomer.IsAlive, v => gCustomer.IsAlive = v));
+            AddItem(grid, 12, 6, 3, 0, item => AddSelect<int>(item, "IsAlive", ResourceLabel.Status, false, CustomerData.IsAliveHoghogi(), key => key, gCustomer.IsAlive, v => gCustomer.IsAlive = v));
             AddItem(grid, 12, 6, 3, 0, item => AddSelect<int>(item, "IsKYC", ResourceLabel.KYC, true, CustomerData.IsKYC(), key => key, gCustomer.IsKYC, v => gCustomer.IsKYC = v));
             AddItem(grid, 12, 0, 0, 0, item =>
             {
@@ -748,8 +747,8 @@ namespace Management.Pages.Customer
                 item.AddAttribute(1, "Label", gCustomer.IsOnline ? ResourceLabel.IsOnline.Split("|")[0] : ResourceLabel.IsOnline.Split("|")[1]);
                 item.AddAttribute(2, "ThumbIcon", gCustomer.IsOnline ? IconOnline : IconOffline);
                 item.AddAttribute(3, "ThumbIconColor", gCustomer.IsOnline ? Color.Success : Color.Error);
-                item.AddAttribute(4, "Checked", gCustomer.IsOnline);
-                item.AddAttribute(5, "CheckedChanged", EventCallback.Factory.Create<bool>(this, v => gCustomer.IsOnline = v));
+                item.AddAttribute(4, "Value", gCustomer.IsOnline);
+                item.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, v => gCustomer.IsOnline = v));
                 item.CloseComponent();
             });
         }
@@ -866,7 +865,7 @@ namespace Management.Pages.Customer
             builder.OpenComponent<MudAutocomplete<T>>(0);
             builder.AddAttribute(1, "id", InputProperty + name);
             builder.AddAttribute(2, "Label", label);
-            builder.AddAttribute(3, "SearchFunc", search);
+            builder.AddAttribute(3, "SearchFunc", (Func<string, CancellationToken, Task<IEnumerable<T>>>)((s, ct) => search(s)));
             builder.AddAttribute(4, "ToStringFunc", toText);
             builder.AddAttribute(5, "ShowProgressIndicator", true);
             builder.AddAttribute(6, "ResetValueOnEmptyText", true);

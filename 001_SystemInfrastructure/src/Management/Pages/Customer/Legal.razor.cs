@@ -1,5 +1,4 @@
 using GEntitieLite;
-using Google.Authenticator;
 using Management.Layout;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

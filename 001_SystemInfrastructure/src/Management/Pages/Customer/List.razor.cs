@@ -162,7 +162,7 @@ public class List : ComponentBase
                                             __builder8.AddAttribute(56, "Color", (context.IsAlive == 1 ? Color.Success : Color.Error));
                                             __builder8.AddAttribute(57, "ChildContent", (RenderFragment)(__builder9 =>
                                             {
-                                                __builder9.OpenComponent<MudChip>(58);
+                                                __builder9.OpenComponent<MudChip<string>>(58);
                                                 // The offline icon markup is passed through two
                                                 // Replace calls before it is used. Keep them
                                                 // attached to that literal if the icon is changed.
@@ -284,8 +284,8 @@ public class List : ComponentBase
                                     __builder6.OpenComponent<MudExpansionPanel>(110);
                                     // Two-way binding by hand. The callback writes IsOpen back, so
                                     // the panel keeps its state across re-renders.
-                                    __builder6.AddAttribute(111, "IsExpanded", IsOpen);
-                                    __builder6.AddAttribute(112, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, __value => IsOpen = __value));
+                                    __builder6.AddAttribute(111, "Expanded", IsOpen);
+                                    __builder6.AddAttribute(112, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, __value => IsOpen = __value));
                                     __builder6.AddAttribute(113, "TitleContent", (RenderFragment)(__builder7 =>
                                     {
                                         __builder7.OpenElement(114, "div");

@@ -1,10 +1,8 @@
-using Management.Services.Mores;
 using GEntitieLite;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using MudBlazor;
-using Management.Services.Customers;
 
 namespace Management.Pages.Customer
 {
@@ -42,7 +40,7 @@ namespace Management.Pages.Customer
 			if(_Id != 0){ gCustomerView = await CCustomer.GetInfo(_Id); }
 			// CustomerPage picks the close target; an unmatched value leaves CustomerPageBack
 			// empty.
-			if(_CustomerPage == CustsPage.View.ToString()){ CustomerPageBack = "Customer/List"; }
+			if(_CustomerPage == CustsPage.ListPage.ToString()){ CustomerPageBack = "Customer/List"; }
 			if(_CustomerPage == CustsPage.KYCValidation.ToString()){ CustomerPageBack = "Customer/ListKYC"; }
 			if(_CustomerPage == CustsPage.CartableValidation.ToString()){ CustomerPageBack = "SettingUsers/List"; }
 			if(_CustomerPage == CustsPage.Full.ToString()){ CustomerPageBack = "Cartable"; }

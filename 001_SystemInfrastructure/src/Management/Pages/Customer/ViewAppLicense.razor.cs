@@ -1,4 +1,4 @@
-using Management.Data;
+using Microsoft.AspNetCore.Components;
 using Management.Pages.Customer;
 using MudBlazor;
 using System.Text.Json;

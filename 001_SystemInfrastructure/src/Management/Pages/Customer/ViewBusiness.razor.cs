@@ -279,7 +279,7 @@ namespace Management.Pages.Customer
                     item.AddComponentParameter(189, "Variant", MudThemes._VariantButton);
                     item.AddComponentParameter(190, "StartIcon", gMessage.IsEdit ? Icons.Material.Filled.Edit : Icons.Material.Filled.Save);
                     item.AddComponentParameter(191, "Color", Color.Primary);
-                    item.AddComponentParameter(192, "DisableElevation", true);
+                    item.AddComponentParameter(192, "DropShadow", false);
                     // Disabling the button while IsSubmit is set prevents double submission during
                     // confirmation and saving.
                     item.AddComponentParameter(193, "Disabled", gMessage.IsSubmit);
@@ -289,7 +289,7 @@ namespace Management.Pages.Customer
                     item.OpenComponent<MudIconButton>(198);
                     item.AddComponentParameter(199, "Variant", Variant.Filled);
                     item.AddComponentParameter(200, "Color", Color.Warning);
-                    item.AddComponentParameter(201, "DisableElevation", true);
+                    item.AddComponentParameter(201, "DropShadow", false);
                     item.AddComponentParameter(202, "Icon", Icons.Material.Filled.Close);
                     // The close button reloads the list from the server and resets the form,
                     // discarding any edit in progress.
