@@ -12,6 +12,6 @@ public static partial class ResourceLabel_Customer
     public static string FormList = "Form list";
     public static string Individuals = "Individuals";
     public static string Legal = "Legal";
-    public static string StepTab = "Company|Board members|Contact|Review";
-    public static string TabPanel = "Information|Members|Board|Businesses|App licences";
+    public static string StepTab = "Details|Board members|Contact|Review";
+    public static string TabPanel = "Board seats|Board members|Documents|Notes|App licences";
 }

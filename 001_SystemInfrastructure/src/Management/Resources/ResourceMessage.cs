@@ -7,7 +7,7 @@ namespace Management.Resources;
 public static partial class ResourceMessage
 {
     public static string AlertAccessPage = "You have no access to this page.";
-    public static string AlertCustomerFind = "No customer was found with the national number @@.";
+    public static string AlertCustomerFind = "No customer was found with @@.";
     public static string AlertDelete = "It cannot be removed.";
     public static string AlertDeleteDetail = "It cannot be removed while it has ## @@.";
     public static string AlertEmail = "The e-mail address is not valid.";

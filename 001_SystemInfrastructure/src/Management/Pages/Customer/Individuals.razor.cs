@@ -648,7 +648,7 @@ namespace Management.Pages.Customer
                 {
                     input.AddAttribute(21, "Format", "yyyy/MM/dd");
                     input.AddAttribute(22, "Placeholder", "yyyy/mm/dd");
-                    input.AddAttribute(23, "InputType", InputType.Date);
+                    input.AddAttribute(23, "InputType", InputType.Telephone);
                     input.AddAttribute(24, "Mask", (IMask)new DateMask("0000/00/00", 'y', 'M', 'd'));
                     input.AddAttribute(25, "Adornment", Adornment.Start);
                     input.AddAttribute(26, "AdornmentIcon", IconCalendar);
@@ -669,7 +669,7 @@ namespace Management.Pages.Customer
             AddItem(grid, 12, 12, 3, 0, item => AddInput(item, false, "Email", ResourceLabel.Email, 80, false, false, gCustomer.Email, v => gCustomer.Email = v,
                 input =>
                 {
-                    input.AddAttribute(23, "InputType", InputType.Email);
+                    input.AddAttribute(23, "InputType", InputType.Text);
                     input.AddAttribute(24, "Mask", (IMask)RegexMask.Email("Ex. user@domain.com"));
                     input.AddAttribute(25, "Adornment", Adornment.Start);
                     input.AddAttribute(26, "AdornmentIcon", IconEmail);

@@ -132,7 +132,7 @@ namespace Management.Pages.Customer
                     PostName = PTData.Value ?? string.Empty
                 }).ToHashSet();
             StateHasChanged();
-            await CGeneral.SetFocus(InputProperty + "Post");
+            await CGeneral.SetFocus(InputProperty + "Members" + "Post");
         }
         private async Task OnMembersRemove(string NationalNumber)
         {
@@ -366,7 +366,7 @@ namespace Management.Pages.Customer
                 IsSex = 0,
                 IsAlive = gCustomer.IsAlive,
                 CompanyType = gCustomer.CompanyType,
-                LimitDate = gCustomer.LimitDate,
+                LimitDate = gCustomer.LimitDateView.Length == 0 ? 0 : int.Parse(GGeneral.DigitsToLatin(gCustomer.LimitDateView).Replace("/", "")),
                 Members = JsonSerializer.Serialize(gMembers.Select(P => new { P.CustomerId, P.Post }).ToHashSet()),
                 HomePostCode = string.Empty,
                 HomeAddress = string.Empty,

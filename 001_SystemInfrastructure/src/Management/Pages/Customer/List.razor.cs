@@ -40,7 +40,7 @@ public class List : ComponentBase
 
         /// <summary>
         /// Expanded state of the search panel. It starts collapsed and is kept in sync through
-        /// IsExpandedChanged.
+        /// ExpandedChanged.
         /// </summary>
         bool IsOpen;
 
