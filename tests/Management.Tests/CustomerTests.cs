@@ -129,6 +129,9 @@ public class CustomerTests
         app.Until(() => Assert.DoesNotContain(host.Store.CustomerBusinesses, b => b.TaxEconomic == "422222222222"));
     }
 
+    /// <summary>The tier of Seed/settingbase.json's price plan.</summary>
+    private const string Plan = "5b0c1d2e-0000-4000-8000-000000000002";
+
     [Fact]
     public async Task ViewAppLicense_adds_edits_and_removes_a_licence_priced_from_the_plans()
     {
@@ -136,26 +139,26 @@ public class CustomerTests
         var app = Open(host, "/Customer/View/2/ListPage", ".mud-tabs");
         Tab(app, ResourceLabel_Customer.TabPanel.Split("|")[4]);
         app.WaitForElement("#TableCustomersAppLicense_Quantity");
-        Choose<int, MudSelect<int>>(app, ResourceLabel.Plan, 2);
-        Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, "p2");
-        app.Until(() => Assert.Contains("4,000,000", Text(app, ".mud-tabs")));
+        Choose<int, MudSelect<int>>(app, ResourceLabel.Plan, 1);
+        Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, Plan);
+        app.Until(() => Assert.Contains("1,000,000", Text(app, ".mud-tabs")));
         app.Find("#TableCustomersAppLicense_Quantity").Input("5");
         Type(app, "TableCustomersAppLicense_CreateDateView", "1403/09/01");
         Type(app, "TableCustomersAppLicense_ExpirationDateView", "1404/09/01");
         app.Find("#TableCustomersAppLicense_Quantity").Closest("form").Submit();
         Yes(app);
-        app.Until(() => Assert.Contains("Standard - 5 users, 1 year", Text(app, ".mud-tabs tbody")));
+        app.Until(() => Assert.Contains("Basic - Basic, one year", Text(app, ".mud-tabs tbody")));
         var saved = host.Store.CustomerAppLicenses.Single(l => l.CustomerId == 2);
-        Assert.Equal((2, 5, 14030901, 14040901), (saved.PlanId, saved.Quantity, saved.CreateDate, saved.ExpirationDate));
+        Assert.Equal((1, 5, 14030901, 14040901), (saved.PlanId, saved.Quantity, saved.CreateDate, saved.ExpirationDate));
 
         Press(app, () => app.FindAll(".mud-tabs tbody tr button")[0]);
-        Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, "p2");
+        Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, Plan);
         app.Find("#TableCustomersAppLicense_Quantity").Input("8");
         app.Find("#TableCustomersAppLicense_Quantity").Closest("form").Submit();
         Yes(app);
         app.Until(() => Assert.Equal(8, host.Store.CustomerAppLicenses.Single(l => l.CustomerId == 2).Quantity));
 
-        app.Until(() => Assert.Contains("Standard - 5 users, 1 year 8", Text(app, ".mud-tabs tbody")));
+        app.Until(() => Assert.Contains("Basic - Basic, one year 8", Text(app, ".mud-tabs tbody")));
         Press(app, () => app.FindAll(".mud-tabs tbody tr button")[1]);
         Yes(app);
         app.Until(() => Assert.DoesNotContain(host.Store.CustomerAppLicenses, l => l.CustomerId == 2));

@@ -136,5 +136,4 @@ public static partial class CustomerData
     };
     /// <summary>The posts only one member may hold.</summary>
     public static IEnumerable<int> CompanyPostDuplicate() => new[] { 1, 2, 3 };
-    public static Dictionary<int, string> IsPricePlan() => new() { { 1, "Basic" }, { 2, "Standard" }, { 3, "Enterprise" } };
 }
