@@ -67,10 +67,4 @@ public partial class MainInfo
 {
     public HashSet<TableUsersRoles> UsersRoles { get; set; } = new HashSet<TableUsersRoles>();
     public HashSet<UnitMeasurement> UnitMeasurement { get; set; } = new HashSet<UnitMeasurement>();
-    public HashSet<GMenuTree> MenuClientTree { get; set; } = new HashSet<GMenuTree>();
-}
-
-public partial class GMenuTree
-{
-    public bool IsExpanded { get; set; }
 }
