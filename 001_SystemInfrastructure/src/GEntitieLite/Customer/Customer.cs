@@ -112,12 +112,6 @@ public partial class View_CustomersAppLicense : TableCustomersAppLicense
     public string ExpirationDateView { get; set; } = "";
 }
 
-public partial class GMessage
-{
-    /// <summary>The step a wizard shows.</summary>
-    public int Step { get; set; }
-}
-
 /// <summary>The choices of the customer forms: key and text.</summary>
 public static partial class CustomerData
 {
