@@ -131,7 +131,7 @@ public static partial class ResourceLabel
     public static string RoleName = "Role name";
     public static string Row = "Row";
     public static string SSL = "Ssl";
-    public static string SearchDot = "Search dot";
+    public static string SearchDot = "Search...";
     public static string Seconds = "seconds";
     public static string SelectAll = "Select all";
     public static string Sell = "Sell";
