@@ -15,7 +15,7 @@ public partial class Api
 
     private UserOnlineData Online()
     {
-        UserOnlineData user = JsonSerializer.Deserialize<UserOnlineData>(JsonSerializer.Serialize<UserOnlineData>(Session.User));
+        UserOnlineData user = Store.Copy<UserOnlineData>(Session.User);
         user.Token = Session.Token.Token;
         return user;
     }
@@ -41,7 +41,7 @@ public partial class Api
     public GGet UserInfo()
     {
         StubUser user = Store.Users.FirstOrDefault(u => u.Username == (Value.Length > 0 ? Value : Session.User.Username));
-        return user == null ? Fail("No such user.") : Ok(Store.Profiles.FirstOrDefault(p => p.Id == user.UserId) ?? JsonSerializer.Deserialize<View_Users>(JsonSerializer.Serialize<UserOnlineData>(user)));
+        return user == null ? Fail("No such user.") : Ok(Store.Profiles.FirstOrDefault(p => p.Id == user.UserId) ?? Store.Copy<View_Users>(user));
     }
 
     public GGet GetManagementInfo() => Ok(Store.Menus());

@@ -59,22 +59,9 @@ public partial class Api
         return Ok();
     }
 
-    /// <summary>Adds, edits or removes a row with an int Id in a list of the settings.</summary>
-    private GGet Save<T>(HashSet<T> rows, Func<T, int> id)
-    {
-        var (save, row) = Read<T>();
-        T old = row == null ? default : rows.FirstOrDefault(r => id(r) == id(row));
-        if (row == null || (save.Actions == GActions.Add) != (old == null))
-            return Fail(save.Actions == GActions.Add ? "This code is already taken." : "No such row.");
-        rows.Remove(old);
-        if (save.Actions != GActions.Remove)
-            rows.Add(row);
-        return Ok();
-    }
+    public GGet Roles() => Save(Store.Info.UsersRoles, (a, b) => a.Id == b.Id, (a, b) => false);
 
-    public GGet Roles() => Save(Store.Info.UsersRoles, r => r.Id);
-
-    public GGet UnitMeasurement() => Save(Store.Info.UnitMeasurement, u => u.Id);
+    public GGet UnitMeasurement() => Save(Store.Info.UnitMeasurement, (a, b) => a.Id == b.Id, (a, b) => false);
 
     /// <summary>Refreshes the data the server shares with every user; the stand-in keeps nothing apart.</summary>
     public GGet Execute() => Ok();

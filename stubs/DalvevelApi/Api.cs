@@ -36,6 +36,45 @@ public partial class Api
         return (save, row);
     }
 
+    /// <summary>
+    /// Applies the add, edit or remove that a page sent to rows. same finds the row the save names;
+    /// clash tells a row that another row may not share (an id or a name); childCount gives what the
+    /// row still holds, which refuses its removal; numberNew gives a new row its id where the server numbers rows.
+    /// </summary>
+    protected GGet Save<T>(ICollection<T> rows, Func<T, T, bool> same, Func<T, T, bool> clash, Func<T, int> childCount = null, Action<T> numberNew = null) where T : class
+    {
+        (GData save, T row) = Read<T>();
+        if (row == null)
+            return Fail("Nothing to save.");
+        if (save.Actions == GActions.Add)
+            numberNew?.Invoke(row);
+        T old = rows.FirstOrDefault(r => same(r, row));
+        if (save.Actions == GActions.Remove)
+        {
+            if (old == null)
+                return Fail("There is no such row.");
+            int children = childCount?.Invoke(old) ?? 0;
+            if (children > 0)
+                return Fail($"It cannot be removed while it holds {children} rows.");
+            rows.Remove(old);
+            return Ok();
+        }
+        if (save.Actions == GActions.Add && old != null)
+            return Fail("This id is already taken.");
+        if (save.Actions == GActions.Edit && old == null)
+            return Fail("There is no such row.");
+        if (save.Actions != GActions.Add && save.Actions != GActions.Edit)
+            return Fail("Unknown action.");
+        if (rows.Any(r => !same(r, row) && clash(r, row)))
+            return Fail("This id or name is already taken.");
+        if (old != null)
+            rows.Remove(old);
+        rows.Add(row);
+        return Ok();
+    }
+
+    private static bool SameText(string a, string b) => string.Equals(a.Trim(), b.Trim(), StringComparison.OrdinalIgnoreCase);
+
     public GGet Run(out Session session)
     {
         MethodInfo method = GetType().GetMethod(Type, BindingFlags.Public | BindingFlags.Instance, System.Type.EmptyTypes);

@@ -1,5 +1,4 @@
 // Part of the stand-in for the Management backend API: the data it keeps in memory.
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
