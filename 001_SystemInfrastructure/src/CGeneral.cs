@@ -387,11 +387,11 @@ public class CGeneral
     /// </summary>
     public static HttpClient? DalvevelClient;
     /// <summary>
-    /// API Read All Data
+    /// API Read All Data; _Path names another endpoint of the API (the account endpoint ApiUser).
     /// </summary>
-    public static async Task<GGet> PostApi(string _Value, GApiType _ApiType, GDataType _DataType)
+    public static async Task<GGet> PostApi(string _Value, GApiType _ApiType, GDataType _DataType, string _Path = "Dalvevel/GetManagement")
     {
-        // Every call is sent to the same endpoint. The API type, data type and value travel as a
+        // Every call but the account calls is sent to the same endpoint. The API type, data type and value travel as a
         // JSON string array, hex-encoded in the Data field, alongside the Base64 token.
         await Task.Delay(1);
         if (DalvevelClient == null)
@@ -404,7 +404,7 @@ public class CGeneral
             string JsonGet = JsonSerializer.Serialize(new string[] { _ApiType.ToString(), _DataType.ToString(), _Value });
             Dictionary<string, string> Sends = new Dictionary<string, string>() { { "Token", GetToken() }, { "Data", GCompress.Encrypt(JsonGet) } };
 
-            var _Request = new HttpRequestMessage(HttpMethod.Post, GGeneral.DefaultApi + "Dalvevel/GetManagement");
+            var _Request = new HttpRequestMessage(HttpMethod.Post, GGeneral.DefaultApi + _Path);
             _Request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             // The user's token takes priority as the bearer. The session token is used only when
             // no Authorization header was added above.

@@ -1,5 +1,3 @@
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.Json;
 using MudBlazor;
 
@@ -12,35 +10,8 @@ namespace Management;
 /// </summary>
 public class AuthService : ServiceIAuthentication
 {
-    private static async Task<GGet> PostAccount(string _Value, GApiType _ApiType)
-    {
-        GGet _GGet = new GGet();
-        try
-        {
-            string JsonGet = JsonSerializer.Serialize(new string[] { _ApiType.ToString(), GDataType.JsonString.ToString(), _Value });
-            Dictionary<string, string> Sends = new Dictionary<string, string>() { { "Token", CGeneral.GetToken() }, { "Data", GCompress.Encrypt(JsonGet) } };
-            var _Request = new HttpRequestMessage(HttpMethod.Post, GGeneral.DefaultApi + CGeneral.ApiUser);
-            _Request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            _Request.Headers.Add("Authorization", "Bearer " + (CGeneral.TokenDalvevel?.Token ?? string.Empty));
-            _Request.Content = new StringContent(JsonSerializer.Serialize(Sends), Encoding.UTF8, "application/json");
-            CGeneral.DalvevelClient ??= new HttpClient();
-            var _Response = await CGeneral.DalvevelClient.SendAsync(_Request);
-            string _Text = await _Response.Content.ReadAsStringAsync();
-            GGet rs = _Response.IsSuccessStatusCode && _Text.Length > 0 ? JsonSerializer.Deserialize<GGet>(_Text, CGeneral.JsonOptions) : null;
-            if (rs == null)
-            {
-                _GGet.Error = ResourceMessage.RequestError;
-                return _GGet;
-            }
-            CGeneral.WriteToken(GCompress.Decrypt64(rs.Token));
-            return rs;
-        }
-        catch
-        {
-            _GGet.Error = ResourceMessage.PublicExceptions;
-            return _GGet;
-        }
-    }
+    private static Task<GGet> PostAccount(string _Value, GApiType _ApiType) =>
+        CGeneral.PostApi(_Value, _ApiType, GDataType.JsonString, CGeneral.ApiUser);
 
     private static async Task<UserOnlineData> ReadUser(GApiType _ApiType, bool ShowError)
     {
