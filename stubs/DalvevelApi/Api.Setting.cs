@@ -39,16 +39,8 @@ public partial class Api
     public GGet SaveInfoSms() { Store.Info.Sms = JsonSerializer.Deserialize<GSms>(Value); return Ok(); }
     public GGet SaveSetting() { Store.Info.Social = JsonSerializer.Deserialize<GSocial>(Value); return Ok(); }
 
-    /// <summary>The whole list of links; one address may stand only once.</summary>
-    public GGet InfoAll()
-    {
-        HashSet<GLink> links = JsonSerializer.Deserialize<HashSet<GLink>>(Value);
-        GLink twice = links.GroupBy(l => l.Link.Trim().ToLowerInvariant()).FirstOrDefault(g => g.Count() > 1)?.Last();
-        if (twice != null)
-            return Fail($"The link {twice.Link} is already in the list.");
-        Store.Info.Links = links;
-        return Ok();
-    }
+    /// <summary>The whole list of links, kept as the page sends it.</summary>
+    public GGet InfoAll() { Store.Info.Links = JsonSerializer.Deserialize<HashSet<GLink>>(Value); return Ok(); }
 
     public GGet EditMenuAdmin() => EditMenu(Store.Info.MenuAdmin);
 

@@ -53,6 +53,20 @@ public class CoreTests
     }
 
     [Fact]
+    public async Task The_account_menu_opens_under_its_icon_and_an_address_without_a_page_shows_Error()
+    {
+        await using var host = new Host();
+        var app = host.SignIn();
+        app.WaitForAssertion(() => Assert.EndsWith("/Home", host.Navigation.Uri));
+        app.Find(".mud-appbar .mud-menu button").Click();
+        var menu = app.WaitForElement(".mud-popover-open");
+        Assert.Contains("mud-popover-anchor-bottom-right", menu.ClassName);
+        var item = app.FindAll(".mud-popover-open .mud-list-item").First(i => i.TextContent.Contains(ResourceLabel.UserSetting.Split("|")[2]));
+        host.Navigation.NavigateTo(item.GetAttribute("href"));
+        app.WaitForAssertion(() => Assert.Contains(ResourceMessage.AlertAccessPage, app.Find(".mud-main-content").TextContent));
+    }
+
+    [Fact]
     public void WriteToken_keeps_a_whole_token_and_clears_a_partial_one()
     {
         CGeneral.WriteToken("{\"Username\":\"a\",\"Token\":\"t\",\"RefreshToken\":\"r\",\"ExpiresToken\":5}");

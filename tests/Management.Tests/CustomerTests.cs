@@ -87,6 +87,8 @@ public class CustomerTests
         await using var host = new Host();
         var app = Open(host, "/Customer/View/3/ListPage", ".mud-card-header");
         app.Until(() => Assert.Contains("Limited liability", Text(app, ".mud-main-content")));
+        Assert.Contains("Registration date", Text(app, ".mud-main-content"));
+        Assert.DoesNotContain("Birth date", Text(app, ".mud-main-content"));
         Assert.Contains("Chairman 0012345678 - Ali Rezaei", Text(app, ".mud-tabs"));
         var links = app.FindAll(".mud-card-header a").Select(a => a.GetAttribute("href")).ToList();
         Assert.Equal(new[] { "Customer/Legal/3/ListPage", "Customer/List" }, links);
@@ -133,21 +135,26 @@ public class CustomerTests
     private const string Plan = "5b0c1d2e-0000-4000-8000-000000000002";
 
     [Fact]
-    public async Task ViewAppLicense_adds_edits_and_removes_a_licence_priced_from_the_plans()
+    public async Task ViewAppLicense_adds_edits_removes_and_adds_again_a_licence_priced_from_the_plans()
     {
         await using var host = new Host();
         var app = Open(host, "/Customer/View/2/ListPage", ".mud-tabs");
         Tab(app, ResourceLabel_Customer.TabPanel.Split("|")[4]);
-        app.WaitForElement("#TableCustomersAppLicense_Quantity");
-        Choose<int, MudSelect<int>>(app, ResourceLabel.Plan, 1);
-        Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, Plan);
-        app.Until(() => Assert.Contains("1,000,000", Text(app, ".mud-tabs")));
-        app.Find("#TableCustomersAppLicense_Quantity").Input("5");
-        Type(app, "TableCustomersAppLicense_CreateDateView", "1403/09/01");
-        Type(app, "TableCustomersAppLicense_ExpirationDateView", "1404/09/01");
-        app.Find("#TableCustomersAppLicense_Quantity").Closest("form").Submit();
-        Yes(app);
-        app.Until(() => Assert.Contains("Basic - Basic, one year", Text(app, ".mud-tabs tbody")));
+        void Add()
+        {
+            app.WaitForElement("#TableCustomersAppLicense_Quantity");
+            Choose<int, MudSelect<int>>(app, ResourceLabel.Plan, 1);
+            Thread.Sleep(200); // the plan's change clears the tier a moment later
+            Choose<string, MudSelect<string>>(app, ResourceLabel.Title + " " + ResourceLabel.Plan, Plan);
+            app.Until(() => Assert.Contains("1,000,000", Text(app, ".mud-tabs")));
+            app.Find("#TableCustomersAppLicense_Quantity").Input("5");
+            Type(app, "TableCustomersAppLicense_CreateDateView", "1403/09/01");
+            Type(app, "TableCustomersAppLicense_ExpirationDateView", "1404/09/01");
+            app.Find("#TableCustomersAppLicense_Quantity").Closest("form").Submit();
+            Yes(app);
+            app.Until(() => Assert.Contains("Basic - Basic, one year 5", Text(app, ".mud-tabs tbody")));
+        }
+        Add();
         var saved = host.Store.CustomerAppLicenses.Single(l => l.CustomerId == 2);
         Assert.Equal((1, 5, 14030901, 14040901), (saved.PlanId, saved.Quantity, saved.CreateDate, saved.ExpirationDate));
 
@@ -162,6 +169,10 @@ public class CustomerTests
         Press(app, () => app.FindAll(".mud-tabs tbody tr button")[1]);
         Yes(app);
         app.Until(() => Assert.DoesNotContain(host.Store.CustomerAppLicenses, l => l.CustomerId == 2));
+        // After an edit the form adds again.
+        app.Until(() => Assert.DoesNotContain("Basic - Basic", Text(app, ".mud-tabs")));
+        Add();
+        Assert.Single(host.Store.CustomerAppLicenses, l => l.CustomerId == 2);
     }
 
     [Fact]

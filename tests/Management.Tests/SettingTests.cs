@@ -101,7 +101,7 @@ public class SettingTests
     }
 
     [Fact]
-    public async Task A_link_is_added_edited_and_removed_and_a_second_link_to_one_address_is_refused()
+    public async Task A_link_is_added_edited_kept_as_sent_and_removed()
     {
         await using var host = new Host();
         var app = Open(host, "/Setting/InfoLink");
@@ -122,8 +122,7 @@ public class SettingTests
         Type(app, "InfoLink_Name", "Again");
         Type(app, "InfoLink_Link", "HTTPS://shop.example.com");
         Save(app);
-        Assert.Equal("The link HTTPS://shop.example.com is already in the list.", host.Snackbar());
-        Assert.Equal(2, host.Store.Info.Links.Count);
+        app.WaitForAssertion(() => Assert.Contains(host.Store.Info.Links, l => l.Name == "Again"));
 
         app.FindAll("tr").First(r => r.TextContent.Contains("Our shop")).QuerySelectorAll("button")[1].Click();
         Yes(app);

@@ -86,13 +86,20 @@ public class SettingUsersTests
     }
 
     [Fact]
-    public async Task ChangeEmail_sends_the_email_code_to_the_new_address_and_changes_it()
+    public async Task ChangeEmail_refuses_a_taken_address_and_sends_the_email_code_to_the_new_address_and_changes_it()
     {
         await using var host = new Host();
         var app = Open(host, "/SettingUsers/ChangeEmail");
         app.WaitForElement("#Users_EmailNew");
         // The masked field reads keys through the browser's key interceptor, so the text is set on the field.
         var field = app.FindComponent<MudTextField<string>>();
+        // The other user's address is refused; the running countdowns go on without an error.
+        await app.InvokeAsync(() => field.Instance.SetText("operator@example.com"));
+        Verify(host, app);
+        app.Find("form").Submit();
+        Says(app, host, "This e-mail address is already taken.");
+        Thread.Sleep(1200);
+        Assert.False(host.Renderer.UnhandledException.IsCompleted);
         await app.InvokeAsync(() => field.Instance.SetText("new.admin@example.com"));
         Verify(host, app);
         Assert.Equal("new.admin@example.com", host.Store.Outbox.Last().To);
@@ -109,7 +116,6 @@ public class SettingUsersTests
         await using var host = new Host();
         var admin = host.Store.Users[0];
         admin.Mobile = 0; admin.Email = ""; admin.GoogleKey = "authenticator-key";
-        host.Store.Users.Add(new DalvevelApi.StubUser { UserId = 2, Username = "operator", Password = "x", IsActive = true });
         var app = Open(host, "/SettingUsers/ChangeUsername");
         foreach (var (name, refusal) in new[] { ("ab", "Username must be at least 3 characters long."), ("Operator", "This user name is already taken."), ("manager", null) })
         {

@@ -143,7 +143,9 @@ public class ActiveationCode : ComponentBase
 	[Parameter] public string InputAlert { get; set; } = string.Empty;
 	private async Task EmailStartTimer()
 	{
-		while (await SEA.EmailTimer.WaitForNextTickAsync())
+		// The loop keeps the timer it started: a page may hand in a new SEA meanwhile.
+		PeriodicTimer timer = SEA.EmailTimer;
+		while (await timer.WaitForNextTickAsync())
 		{
 			SEA.EmailSeconds--; SEA.EmailTitle = $"{SEA.EmailSeconds} {ResourceLabel.Seconds}";
 			StateHasChanged();
@@ -153,7 +155,7 @@ public class ActiveationCode : ComponentBase
 				SEA.EmailTitle = ResourceBottom.ActiveationSendEmail;
 				SEA.EmailPostCode = SEA.EmailGetCode = string.Empty;
 				StateHasChanged();
-				SEA.EmailTimer.Dispose();
+				timer.Dispose();
 				await Task.Delay(1);
 				await SendClick.InvokeAsync();
 			}
@@ -188,7 +190,9 @@ public class ActiveationCode : ComponentBase
 
 	private async Task SmsStartTimer()
 	{
-		while (await SEA.SmsTimer.WaitForNextTickAsync())
+		// The loop keeps the timer it started: a page may hand in a new SEA meanwhile.
+		PeriodicTimer timer = SEA.SmsTimer;
+		while (await timer.WaitForNextTickAsync())
 		{
 			SEA.SmsSeconds--; SEA.SmsTitle = $"{SEA.SmsSeconds} {ResourceLabel.Seconds}";
 			StateHasChanged();
@@ -198,7 +202,7 @@ public class ActiveationCode : ComponentBase
 				SEA.SmsTitle = ResourceBottom.ActiveationSendSms;
 				SEA.SmsGetCode = SEA.SmsPostCode = string.Empty;
 				StateHasChanged();
-				SEA.SmsTimer.Dispose();
+				timer.Dispose();
 				await Task.Delay(1);
 				await SendClick.InvokeAsync();
 			}

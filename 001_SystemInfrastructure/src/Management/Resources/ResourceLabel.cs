@@ -24,7 +24,7 @@ public static partial class ResourceLabel
     public static string ArzPCType = "Transfer (personal)|Transfer (company)";
     public static string ArzType = "Transfer|Free market|Sana|Nima|Melli";
     public static string Award = "Award";
-    public static string BRDate = "Birth / registration date|Birth date";
+    public static string BRDate = "Birth date|Registration date";
     public static string BankCode = "Bank code";
     public static string BankForm = "Bank form";
     public static string Bime = "Bime";

@@ -220,6 +220,8 @@ public partial class ViewAppLicense
         gAppLicense.CreateDateView = string.Empty;
         gAppLicense.ExpirationDate = 0;
         gAppLicense.ExpirationDateView = string.Empty;
+        gPricePlanUniqId = string.Empty;
+        gMessage.IsEdit = false;
         gMessage.IsSubmit = false;
         gMessage.IsLoader = false;
         gMessage.IsViewForm = true;
