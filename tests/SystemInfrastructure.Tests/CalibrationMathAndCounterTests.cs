@@ -109,6 +109,22 @@ namespace SystemInfrastructure.Tests
 		}
 
 		[Fact]
+		public void QrOfTwoByTwoReturnsTheReflection()
+		{
+			Matrix a = new Matrix(2, 2, new double[] { 3, 1, 4, 2 }), q, r;
+			Matrix.QR(a, out q, out r);
+			AssertClose(new Matrix(2, 2, new double[] { -0.6, -0.8, -0.8, 0.6 }), q);
+			AssertClose(a, q * r);
+		}
+
+		[Fact]
+		public void QrRefusesAZeroColumnAfterANonZeroOne()
+		{
+			Matrix a = new Matrix(3, 3, new double[] { 1, 0, 0, 0, 0, 0, 0, 0, 1 });
+			Assert.Equal("QR: Singular matrix in matrixQRDecomp.", Assert.Throws<ArgumentException>(() => Matrix.QR(a, out _, out _)).Message);
+		}
+
+		[Fact]
 		public void SvdOfNineColumnsRebuildsTheMatrixWithSortedValues()
 		{
 			double[] values = new double[12 * 9];

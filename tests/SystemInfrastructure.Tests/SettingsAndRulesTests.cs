@@ -136,10 +136,11 @@ namespace SystemInfrastructure.Tests
 			Assert.Equal("north", back.AdditionalProperties["zone"]);
 			Assert.Equal(new byte[] { 1, 2, 3 }, ((SnapShot)back.SnapShots[0]).Frame);
 
-			CameraProperties camera = new CameraProperties { ComponentName = "north", CameraViews = new[] { new ViewProperties { ID = Guid.NewGuid(), Name = "gate" } } };
+			CameraProperties camera = new CameraProperties { ComponentName = "north", ViewCapacity = 20, RuleCapacity = 75, CameraViews = new[] { new ViewProperties { ID = Guid.NewGuid(), Name = "gate" } } };
 			CameraProperties cameraBack = new CameraProperties();
 			cameraBack.ReadXMLString(camera.WriteXMLString());
 			Assert.Equal("north", cameraBack.ComponentName);
+			Assert.Equal((20, 75), (cameraBack.ViewCapacity, cameraBack.RuleCapacity));
 			Assert.Equal(camera.CameraViews[0], cameraBack.CameraViews[0]);
 			Assert.Equal(SystemInfrastructure.Util.Version.CurrentVersion.ToString(), cameraBack.ComponentVersion);
 

@@ -42,10 +42,10 @@ namespace Zalribex.Tests
         {
             IMessageDAL dal = new MessageDALFactory().CreateMessageDAL();
             new OracleMessageTypeDAL().InsertMsgType(TypeSet("1"));
-            Assert.Equal(1, dal.InsertMessage(NewMessage("Order", 2)));
+            Assert.Equal(1, dal.InsertMessage(NewMessage("Order", -2)));
 
             Message got = dal.GetMessage(Assert.Single(dal.QueryMessages()));
-            Assert.Equal(("Order", "1", "系统消息", Date, 2, "W", "60"), (got.MsgName, got.MessageType.ID, got.MessageType.Name, got.PublishDateTime, got.Priority, got.Status, got.LifeTime));
+            Assert.Equal(("Order", "1", "系统消息", Date, -2, "W", "60"), (got.MsgName, got.MessageType.ID, got.MessageType.Name, got.PublishDateTime, got.Priority, got.Status, got.LifeTime));
 
             // A message read back and saved again keeps its name and type.
             Assert.Equal(1, dal.InsertMessage(got));

@@ -31,10 +31,6 @@ namespace SystemInfrastructure
 		public string ComponentIsPTZ = "UNDEFINED";
 		public int FrameWidth = 0;
 		public int FrameHeight = 0;
-		/// <summary>
-		/// ViewCapacity and RuleCapacity are not copied by ReadXMLString, so a loaded object keeps
-		/// these defaults whatever the XML holds.
-		/// </summary>
 		public int ViewCapacity = 12;
 		public int RuleCapacity = 50;
 		public SensorApplicationConfigProperties ApplicationConfiguration = new SensorApplicationConfigProperties();	
@@ -75,6 +71,8 @@ namespace SystemInfrastructure
 			// temporary object's defaults.
 			this.FrameHeight = temp.FrameHeight;
 			this.FrameWidth = temp.FrameWidth;
+			this.ViewCapacity = temp.ViewCapacity;
+			this.RuleCapacity = temp.RuleCapacity;
 
 			// Null checks keep the current value when the deserializer produced null, so an absent
 			// element does not erase an existing setting.

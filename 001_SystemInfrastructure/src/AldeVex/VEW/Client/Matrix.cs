@@ -485,6 +485,7 @@ namespace AldeVex.VEW.Client
 
             for (k=0; k<dim-1; k++) {
                 // compute 1st vector of reflection
+                scale = 0.0;
                 for (i=k; i<dim; i++) {
                     scale = Math.Max(scale, Math.Abs(a[i,k]));
                 }
@@ -591,7 +592,7 @@ namespace AldeVex.VEW.Client
                 X.Set(0.0);
                 P.Set(0.0);
             }
-            Q = Y.Clone();
+            Q = Qt.Clone();
 
             // The diagonal comes from D because qRDecomp leaves the reflection vectors' first
             // entries there. The loop after it clears the vector entries left below the diagonal.
