@@ -46,7 +46,7 @@ public partial class Api
 
     public GGet GetManagementInfo() => Ok(Store.Menus());
 
-    public GGet GetManagementCategory() => Ok(Store.Category);
+    public GGet GetManagementCategory() => Ok(Store.Categories());
 
     public GGet SetPatternSend()
     {

@@ -324,14 +324,34 @@ public class SettingServiceTests
     public async Task Home_shows_the_price_tables_of_the_servers_category_service()
     {
         await using var host = new Host();
-        host.Store.Category.CategoryService.Add(new ViewCategoryService { Type = CategoryServiceType.Coin, RowNo = 2, Name = "Quarter", NameFa = "Quarter coin", Price = 1500000000 });
+        host.Store.Category.GoldCoin.Add(new TableGoldCoin { Id = 2, RowNo = 2, Name = "Half", NameFa = "Half coin", ServiceCode = "137138", IsDisplay = true });
         var app = host.SignIn();
         app.WaitForAssertion(() => Assert.Equal(7, app.FindAll(".mud-main-content .mud-table").Count));
         var tables = app.FindAll(".mud-main-content .mud-table");
         Assert.Contains("Gold 18 carat45,200,000", tables[0].TextContent);
-        Assert.Contains("Quarter coin150,000,000", tables[1].TextContent);
+        Assert.Contains("Half coin280,000,000", tables[1].TextContent);
         Assert.DoesNotContain("Gold", tables[1].TextContent.Replace(ResourceLabel.CategoryType.Split("|")[4], ""));
         Assert.Contains("US dollar82,000", tables[2].TextContent);
         Assert.Matches(@"US dollar\s*28,000\s*28,500", tables[6].TextContent);
+    }
+
+    [Fact]
+    public async Task Home_follows_a_feed_changed_and_an_item_hidden_on_the_settings_pages()
+    {
+        await using var host = new Host();
+        var app = Page(host, "/SettingService/Gold", "Gold 18 carat");
+        RowButton(app, "Gold 18 carat", 0);
+        app.WaitForAssertion(() => Assert.Equal(137121, Feed(app).Instance.Value?.Id));
+        Pick(app, null, "Gold 24 carat");
+        Save(host, "Gold 18 carat");
+        app = Page(host, "/SettingService/Arz", "US dollar");
+        RowButton(app, "US dollar", 0);
+        app.WaitForAssertion(() => Assert.Equal("US dollar", app.Find("#TableCurrencies_NameFa").GetAttribute("value")));
+        app.FindComponent<MudSwitch<bool>>().Find("input").Change(false);
+        Save(host, "US dollar");
+
+        host.Navigation.NavigateTo("/Home");
+        app.WaitForAssertion(() => Assert.Contains("Gold 18 carat60,260,000", app.FindAll(".mud-main-content .mud-table")[0].TextContent), Wait);
+        Assert.DoesNotContain("US dollar", app.Find(".mud-main-content").TextContent);
     }
 }

@@ -63,6 +63,8 @@ public class CategoryRoot
     public int Id { get; set; }
     public string Name { get; set; } = "";
     public GCategoryType Type { get; set; }
+    /// <summary>The item's price in rials.</summary>
+    public decimal Price { get; set; }
 }
 
 /// <summary>A price row of a category service.</summary>
