@@ -113,6 +113,15 @@ public class CustomerTests
         Type(app, "Business_Address", "a");
         app.Find("#Business_TaxEconomic").Closest("form").Submit();
         Snack(host, app, ResourceMessage.DuplicateError.Replace("@@", ResourceLabel.TaxEconomic));
+        // A tax number that is no whole number, as the browser's field hands it on, sends focus back to its field.
+        Func<int> focused = () => host.JSInterop.Invocations["eval"].Count(i => ((string)i.Arguments[0]!).Contains("#Business_TaxEconomic"));
+        Choose<string, MudNumericField<string>>(app, ResourceLabel.TaxEconomic, "12.5");
+        Thread.Sleep(500);
+        int before = focused();
+        app.Find("#Business_TaxEconomic").Closest("form").Submit();
+        Thread.Sleep(500);
+        Assert.Equal(before + 1, focused());
+        Assert.False(host.Renderer.UnhandledException.IsCompleted);
 
         Type(app, "Business_TaxEconomic", "422222222222");
         app.Find("#Business_TaxEconomic").Closest("form").Submit();

@@ -331,10 +331,10 @@ namespace Management.Pages.Customer
                 await CGeneral.SetFocus($"{InputProperty}TaxEconomic");
                 return;
             }
-            // The numeric field still holds a string, so this parse can throw on text that is not
-            // a plain integer. MaxLength 14 keeps valid input well inside the long range. A value
+            // The numeric field still holds a string, so text that is not a plain integer is
+            // rejected here. MaxLength 14 keeps valid input well inside the long range. A value
             // made only of zeros, such as "0000", parses to 0 and is rejected here.
-            if (long.Parse(gBusiness.TaxEconomic) == 0) {
+            if (!long.TryParse(gBusiness.TaxEconomic, out long taxEconomicValue) || taxEconomicValue == 0) {
                 await CGeneral.SetFocus($"{InputProperty}TaxEconomic");
                 return;
             }
