@@ -402,21 +402,21 @@ namespace Management.Pages.Setting
 
             // The edited or new entry is first removed by id and then re-added, so an edit
             // replaces the old row instead of adding a second one with the same id.
-            gInfoLinkList = gInfoLinkList.Where(P => P.Id != gInfoLink.Id).OrderBy(P => P.Id).ToHashSet();
-            gInfoLinkList.Add(new GLink
+            var saveList = gInfoLinkList.Where(P => P.Id != gInfoLink.Id).OrderBy(P => P.Id).ToHashSet();
+            saveList.Add(new GLink
             {
                 Id = gInfoLink.Id,
                 Name = gInfoLink.Name,
                 Link = gInfoLink.Link,
             });
-            // The list is re-sorted by id after the add, because the new entry was appended at the
-            // end of the set and the table shows items in set order.
-            gInfoLinkList = gInfoLinkList.OrderBy(P => P.Id).ToHashSet();
+            // The copy is re-sorted by id after the add, because the new entry was appended at the
+            // end of the set and the saved order is the order the table shows after reload.
+            saveList = saveList.OrderBy(P => P.Id).ToHashSet();
             StateHasChanged();
 
             // The whole list is sent in one call rather than only the changed entry, so the server
-            // copy is replaced by exactly what the table shows.
-            await OnSaved(JsonSerializer.Serialize<HashSet<GLink>>(gInfoLinkList), GApiType.InfoAll, string.Empty);
+            // copy is replaced by what the table shows plus this change.
+            await OnSaved(JsonSerializer.Serialize<HashSet<GLink>>(saveList), GApiType.InfoAll, string.Empty);
         }
 
         private async Task OnSaved(string obj, GApiType apiType, string Success)
