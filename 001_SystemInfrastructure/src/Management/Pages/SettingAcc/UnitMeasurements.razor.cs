@@ -424,9 +424,9 @@ namespace Management.Pages.SettingAcc
                     return;
                 }
 
-                // TaxId is compared as typed, before DigitsToLatin runs below, so the same code
-                // written with different digit scripts is not caught as a duplicate here.
-                if (CGeneral.SetInfo.UnitMeasurement.Any(P => P.TaxId.Equals(gMU.TaxId) && !P.Id.Equals(gMU.Id)))
+                // TaxId is compared after DigitsToLatin on both sides, so the same code written
+                // with different digit scripts is caught as a duplicate here.
+                if (CGeneral.SetInfo.UnitMeasurement.Any(P => GGeneral.DigitsToLatin(P.TaxId).Equals(GGeneral.DigitsToLatin(gMU.TaxId)) && !P.Id.Equals(gMU.Id)))
                 {
                     CGeneral.OnSnackbar(ResourceMessage.DuplicateError.Replace("@@", ResourceLabel_Tax.TaxId), Severity.Warning);
                     await CGeneral.SetFocus(InputProperty + "TaxId");
