@@ -127,10 +127,22 @@ namespace Management.Pages.SettingBase
 				return;
 			}
 
-			// Replace by UniqId: drop any entry with the same id, then add the form object, so an
+			// Replace by UniqId: drop any entry with the same id, then add a copy of the form, so an
 			// edit overwrites its row and a new plan is appended.
 			gPricePlanList = gPricePlanList.Where(P => P.UniqId != gPricePlan.UniqId).ToHashSet();
-			gPricePlanList.Add(gPricePlan);
+			gPricePlanList.Add(new GPricePlan
+			{
+				UniqId = gPricePlan.UniqId,
+				Title = gPricePlan.Title,
+				PlanId = gPricePlan.PlanId,
+				Quantity = gPricePlan.Quantity,
+				Fee = gPricePlan.Fee,
+				Discount = gPricePlan.Discount,
+				Total = gPricePlan.Total,
+				Vat = gPricePlan.Vat,
+				Duration = gPricePlan.Duration,
+				ProductId = gPricePlan.ProductId
+			});
 			gPricePlanList = gPricePlanList.ToHashSet();
 			StateHasChanged();
 
