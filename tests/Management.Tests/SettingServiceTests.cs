@@ -2,6 +2,7 @@ using AngleSharp.Dom;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
+using System.Text;
 
 namespace Management.Tests;
 
@@ -129,7 +130,7 @@ public class SettingServiceTests
         app.Find("#TableCrypto_Ratio").Change("1");
         Select(app, "#TableCrypto_Permission", "Buy", "Deposit");
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg><circle r=\"5\"/></svg>", "btc.svg"));
-        app.WaitForAssertion(() => Assert.Contains("<circle r=\"5\"", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("<svg><circle r=\"5\"/></svg>")), app.Markup));
         Save(host, "BTC");
         TableCrypto btc = host.Store.Category.Crypto.Single(c => c.Symbol == "BTC");
         Assert.Equal(("1|3", "<svg><circle r=\"5\"/></svg>"), (btc.Permission, btc.Logo));
@@ -161,7 +162,7 @@ public class SettingServiceTests
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg>" + new string(' ', 100 * 1024) + "</svg>", "big.svg"));
         app.WaitForAssertion(() => Assert.Equal(ResourceMessage.AlertFileSize.Replace("@@", "100"), host.Snackbar()));
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg><rect id=\"small\"/></svg>", "small.SVG"));
-        app.WaitForAssertion(() => Assert.Contains("id=\"small\"", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("<svg><rect id=\"small\"/></svg>")), app.Markup));
         Assert.Equal(ResourceMessage.DuplicateError.Replace("@@", "USDT"), Refused(host));
         Assert.Single(host.Store.Category.Crypto);
     }

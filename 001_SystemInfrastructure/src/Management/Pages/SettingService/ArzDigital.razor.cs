@@ -248,11 +248,11 @@ namespace Management.Pages.SettingService
 					stack.AddComponentParameter(85, "Color", context.IsDisplay ? Color.Success : Color.Error);
 					stack.AddAttribute(86, "ChildContent", (RenderFragment)(badge =>
 					{
-						badge.OpenComponent<MudIcon>(87);
-						badge.AddComponentParameter(88, "Icon", context.Logo);
-						badge.AddComponentParameter(89, "Color", Color.Inherit);
-						badge.AddComponentParameter(90, "Size", Size.Large);
-						badge.CloseComponent();
+						badge.OpenElement(87, "img");
+						badge.AddAttribute(88, "src", LogoSource(context.Logo));
+						badge.AddAttribute(89, "alt", context.Symbol);
+						badge.AddAttribute(90, "class", "mud-icon-root mud-svg-icon mud-icon-size-large");
+						badge.CloseElement();
 					}));
 					stack.CloseComponent();
 					//---
@@ -597,15 +597,20 @@ namespace Management.Pages.SettingService
 				{
 					if (gCrypto.Logo.Length != 0)
 					{
-						item.OpenComponent<MudIcon>(355);
-						item.AddComponentParameter(356, "Icon", gCrypto.Logo);
-						item.AddComponentParameter(357, "Size", Size.Large);
-						item.CloseComponent();
+						item.OpenElement(355, "img");
+						item.AddAttribute(356, "src", LogoSource(gCrypto.Logo));
+						item.AddAttribute(357, "class", "mud-icon-root mud-svg-icon mud-icon-size-large");
+						item.CloseElement();
 					}
 				}));
 				grid.CloseComponent();
 			}));
 			builder.CloseComponent();
+		}
+
+		private static string LogoSource(string svg)
+		{
+			return "data:image/svg+xml;base64," + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(svg ?? string.Empty));
 		}
 
 		private void BuildDecimalItems(RenderTreeBuilder builder)
