@@ -44,6 +44,9 @@ namespace SystemInfrastructure.Tests
 			Assert.Equal("v", back.UserAgentAttributes[0].Value);
 			Assert.True(back.Schedule.Contains(new DateTime(2024, 1, 1, 9, 0, 0)));
 			Assert.Equal(first, second);
+			// An event without an effect is unequal to one with an effect, not an error.
+			back.Event.Effect = null;
+			Assert.False(rule.Event.Equals(back.Event));
 		}
 
 		[Fact]

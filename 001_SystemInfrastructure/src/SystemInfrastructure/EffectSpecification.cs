@@ -28,13 +28,13 @@ namespace SystemInfrastructure
 
 		public static bool operator ==(EffectSpecification spec1, EffectSpecification spec2)
 		{
-			// Throws when spec1 is null, because there is no null check before the call.
-			return spec1.Equals(spec2);
+			// Either side may be null.
+			return object.Equals(spec1, spec2);
 		}
 
 		public static bool operator !=(EffectSpecification spec1, EffectSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !object.Equals(spec1, spec2);
 		}
 
 		public override int GetHashCode()
@@ -68,12 +68,12 @@ namespace SystemInfrastructure
 
 		public static bool operator ==(NoEffectSpecification spec1, NoEffectSpecification spec2)
 		{
-			return spec1.Equals(spec2);
+			return object.Equals(spec1, spec2);
 		}
 
 		public static bool operator !=(NoEffectSpecification spec1, NoEffectSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !object.Equals(spec1, spec2);
 		}
 
 		public override int GetHashCode()
@@ -171,12 +171,12 @@ namespace SystemInfrastructure
 
 		public static bool operator ==(GrossChangeEffectSpecification spec1, GrossChangeEffectSpecification spec2)
 		{
-			return spec1.Equals(spec2);
+			return object.Equals(spec1, spec2);
 		}
 
 		public static bool operator !=(GrossChangeEffectSpecification spec1, GrossChangeEffectSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !object.Equals(spec1, spec2);
 		}
 
 		public override int GetHashCode()
