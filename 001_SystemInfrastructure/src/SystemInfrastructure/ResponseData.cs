@@ -142,14 +142,14 @@ namespace SystemInfrastructure
 
 		public override string ToString() {
 			string[] s = new string[] {
-										  AlertInfo.ToString(),
-										  CameraInformation.ToString(),
-										  EmailInfo.ToString(),
+										  Convert.ToString(AlertInfo),
+										  Convert.ToString(CameraInformation),
+										  Convert.ToString(EmailInfo),
 										  Message,
 										  ResponseDefinitionName,
 										  ResponseType.ToString(),
-										  TargetInfo.ToString(),
-										  RuleID.ToString(),
+										  Convert.ToString(TargetInfo),
+										  RuleID,
 										  RuleName,
 										  Helper.ConvertArrayToString(SnapShots)
 									  };
