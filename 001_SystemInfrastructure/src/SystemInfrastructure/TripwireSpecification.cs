@@ -160,14 +160,17 @@ namespace SystemInfrastructure
 
 		public static bool operator ==(TripwireSpecification spec1, TripwireSpecification spec2)
 		{
-			// Throws when the left operand is null, because there is no null check before the
-			// call.
+			// A null left operand is equal only to another null.
+			if (ReferenceEquals(spec1, null))
+			{
+				return ReferenceEquals(spec2, null);
+			}
 			return spec1.Equals(spec2);
 		}
 
 		public static bool operator !=(TripwireSpecification spec1, TripwireSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !(spec1 == spec2);
 		}
 
 		public override int GetHashCode()
