@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 using Zalribex.HISFC.Management.MQ;
@@ -82,9 +83,19 @@ namespace Zalribex.Tests
 
             set.LifeTime = "90";
             set.OperDate = Date.AddDays(1);
-            Assert.Equal(1, dal.UpdateMsgType(set));
-            MessageTypeSet listed = Assert.Single(dal.QueryMessageTypes());
-            Assert.Equal(("90", Date.AddDays(1)), (listed.LifeTime, listed.OperDate));
+            // The date is written in TO_DATE's form under a culture that writes dates otherwise.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.Equal(1, dal.UpdateMsgType(set));
+                MessageTypeSet listed = Assert.Single(dal.QueryMessageTypes());
+                Assert.Equal(("90", Date.AddDays(1)), (listed.LifeTime, listed.OperDate));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Message message = new Message();
             message.MessageType.ID = "2";
