@@ -148,7 +148,8 @@ namespace Zalribex.Tests
             OnlineComputer online = (OnlineComputer)Assert.Single(dal.QueryAllOnlineInfo());
             Assert.Equal(("10.0.0.9", "Ward", "1", "1"), (online.IP, online.DeptName, online.IdentityFlag, online.OnlineFlag));
             Assert.NotEqual(DateTime.MinValue, online.LoninTime);
-            Assert.Equal("10.0.0.9", ((OnlineComputer)Assert.Single(dal.QuerySenderList(computer))).IP);
+            dal.AddOnlineComputer(new OnlineComputer { IP = "10.0.0.8", DeptCode = "0303", DeptName = "Desk", IdentityFlag = "0" });
+            Assert.Equal("10.0.0.8", ((OnlineComputer)Assert.Single(dal.QuerySenderList(computer))).IP);
         }
     }
 }

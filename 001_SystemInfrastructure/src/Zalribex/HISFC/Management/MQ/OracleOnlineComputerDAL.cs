@@ -67,9 +67,8 @@ namespace Zalribex.HISFC.Management.MQ
         {
             string sSql = string.Empty;
 
-            // The filter is a single space, so only a row whose IP is exactly " " is left out. The
-            // argument is not read at all.
-            sSql = string.Format(this.GetOnlineComputerSql, " ");
+            // The argument's IP is left out, so a workstation does not see itself in the list.
+            sSql = string.Format(this.GetOnlineComputerSql, EscapeSql(onclineComputer.IP));
 
             ArrayList list = new ArrayList();
 
