@@ -122,17 +122,14 @@ namespace SystemInfrastructure
 			return true;
 		}
 
-		/// <summary>
-		/// Throws when spec1 is null.
-		/// </summary>
 		public static bool operator ==(NormalSpeedSpecification spec1, NormalSpeedSpecification spec2)
 		{
-			return spec1.Equals(spec2);
+			return object.Equals(spec1, spec2);
 		}
 
 		public static bool operator !=(NormalSpeedSpecification spec1, NormalSpeedSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !object.Equals(spec1, spec2);
 		}
 
 		public override int GetHashCode()

@@ -121,17 +121,14 @@ namespace SystemInfrastructure
 			return true;
 		}
 
-		/// <summary>
-		/// Throws when spec1 is null.
-		/// </summary>
 		public static bool operator ==(NormalWidthSpecification spec1, NormalWidthSpecification spec2)
 		{
-			return spec1.Equals(spec2);
+			return object.Equals(spec1, spec2);
 		}
 
 		public static bool operator !=(NormalWidthSpecification spec1, NormalWidthSpecification spec2)
 		{
-			return !spec1.Equals(spec2);
+			return !object.Equals(spec1, spec2);
 		}
 
 		public override int GetHashCode()
