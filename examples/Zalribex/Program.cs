@@ -9,8 +9,8 @@ using Zalribex.HISFC.Management.MQ;
 using Zalribex.HISFC.Object.MQ;
 using Zalribex.NFC.Management;
 
-// The DALs write dates through the current culture into TO_DATE(..., 'YYYY-MM-DD HH24:MI:SS');
-// sv-SE formats them that way. Its minus sign (U+2212) is set to "-", which MariaDB reads as a number.
+// The DALs write numbers through the current culture. sv-SE's minus sign (U+2212) is set to "-",
+// which MariaDB reads as a number.
 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("sv-SE") { NumberFormat = { NegativeSign = "-" } };
 
 MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(Database.ConnectionString);

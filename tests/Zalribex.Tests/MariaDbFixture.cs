@@ -14,7 +14,7 @@ namespace Zalribex.Tests
     {
         public MariaDbFixture()
         {
-            // The DALs write dates through the current culture into TO_DATE(..., 'YYYY-MM-DD HH24:MI:SS'), and numbers with its minus sign ("-", not sv-SE's U+2212).
+            // The DALs write numbers with the current culture's minus sign ("-", not sv-SE's U+2212).
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("sv-SE") { NumberFormat = { NegativeSign = "-" } };
             MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(Database.ConnectionString) { Database = string.Empty };
             Execute(builder.ConnectionString, "DROP DATABASE IF EXISTS zalribex_test; CREATE DATABASE zalribex_test");
