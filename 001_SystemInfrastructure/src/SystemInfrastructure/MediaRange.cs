@@ -16,7 +16,7 @@ namespace SystemInfrastructure
 		public const double EndOfMedia = -1;
 		public const double StartOfMedia = 0;
 		
-		double mStartTime = 0;
+		double mStartTime = StartOfMedia;
 		public double StartTimeInSeconds { get { return mStartTime; } set { mStartTime = value; } }
 		
 		double mEndTime = 0;
@@ -30,7 +30,7 @@ namespace SystemInfrastructure
 		/// <remarks>defaults time range from 0 thru to EndOfMedia</remarks>
 		public MediaRange()
 		{
-			mStartTime = 0;
+			mStartTime = MediaRange.StartOfMedia;
 			mEndTime = MediaRange.EndOfMedia;
 		}
 		
