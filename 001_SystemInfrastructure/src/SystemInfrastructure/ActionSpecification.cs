@@ -352,8 +352,7 @@ namespace SystemInfrastructure
 	{ 
 		public override string ToString ()
 		{
-			string s = "SizeTargetSpecification: Currently Unsupported";
-			return s;
+			return "SizeTargetSpecification: Currently Unsupported";
 		}
 		public SizeTargetSpecification()
 		{
@@ -370,8 +369,7 @@ namespace SystemInfrastructure
 	{
 		public override string ToString ()
 		{
-			string s = "SpeedTargetSpecification: Currently Unsupported";
-			return s;
+			return "SpeedTargetSpecification: Currently Unsupported";
 		}
 		public SpeedTargetSpecification()
 		{
@@ -387,8 +385,7 @@ namespace SystemInfrastructure
 	{
 		public override string ToString ()
 		{
-			string s = "TrajectoryTargetSpecification: Currently Unsupported";
-			return s;
+			return "TrajectoryTargetSpecification: Currently Unsupported";
 		}
 		public TrajectoryTargetSpecification()
 		{
@@ -625,8 +622,7 @@ namespace SystemInfrastructure
         }
         public override string ToString ()
         {
-            string s = "{0}:{1} radians, [{2:0.000000},{3:0.000000}]";
-            return String.Format (s, GetType().ToString (), AngleInRadians, X,Y);
+            return String.Format ("{0}:{1} radians, [{2:0.000000},{3:0.000000}]", GetType().ToString (), AngleInRadians, X,Y);
         }
         public override int GetHashCode ()
         {
@@ -852,9 +848,7 @@ namespace SystemInfrastructure
 		/// </summary>
 		public override string ToString ()
 		{
-			string s = "ApproachVirtualObjectActionSpecification";
-			
-			return s;
+			return "ApproachVirtualObjectActionSpecification";
 		}
 	}
 
@@ -1433,8 +1427,7 @@ namespace SystemInfrastructure
 		/// <returns>The string understood by operators</returns>
 		public override string ToString ()
 		{
-			string s = "NoTemporalSpecification";
-			return s;
+			return "NoTemporalSpecification";
 		}
 	}
 
@@ -1839,8 +1832,7 @@ namespace SystemInfrastructure
 		/// <returns>This type as a string</returns>
 		public override string ToString ()
 		{
-			string s = "NoCombinatorSpecification";
-			return s;
+			return "NoCombinatorSpecification";
 		}
 	}
 

@@ -123,8 +123,7 @@ namespace SystemInfrastructure
 
 		public override string ToString() 
 		{
-			string retStr = PropertyStringReflector.PropertiesToStrings(this, "\t");
-			return retStr;
+			return PropertyStringReflector.PropertiesToStrings(this, "\t");
 		}
 
 		private static readonly ILog mLog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -17,11 +17,7 @@ namespace SystemInfrastructure
 		/// </summary>
 		public static string GetIPaddress() 
 		{
-			IPAddress[] addr = null;
-			string strHostName = Dns.GetHostName();
-		  IPHostEntry iphostentry = Dns.GetHostByName(strHostName);
-		  addr = iphostentry.AddressList;
-			return addr[0].ToString();
+			return Dns.GetHostByName(Dns.GetHostName()).AddressList[0].ToString();
 		}
 
 		/// <summary>
@@ -61,8 +57,8 @@ namespace SystemInfrastructure
 				// Length runs from the current start through the end of the tag, so the tag stays
 				// part of the packet.
 				searchTagLength = ( tempItem - searchStart) + searchEndTag.Length;
-				string temp = (string) tempPacket.Substring(searchStart,searchTagLength );
-				temp = (string)temp.Trim();
+				string temp = tempPacket.Substring(searchStart,searchTagLength );
+				temp = temp.Trim();
 				packetList.Add(temp);
 
 				// Move searching past the start of the search tag

@@ -49,8 +49,7 @@ namespace SystemInfrastructure
 	{
 		public override string ToString()
 		{
-			string s = "NoEffectSpecification \n";
-			return s;
+			return "NoEffectSpecification \n";
 		}
 
 		public override bool Equals(object obj)

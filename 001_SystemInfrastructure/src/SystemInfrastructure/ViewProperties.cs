@@ -121,8 +121,7 @@ namespace SystemInfrastructure
         /// </summary>
         public ViewProperties Clone()
         {
-            ViewProperties view = (ViewProperties)this.MemberwiseClone();
-            return view;
+            return (ViewProperties)this.MemberwiseClone();
         }
 	}
 }

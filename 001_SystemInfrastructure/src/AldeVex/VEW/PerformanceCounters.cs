@@ -95,8 +95,7 @@ namespace AldeVex.VEW
 		{
 			// Collects every public static ICounter field of this class, so adding a counter field
 			// above is enough to make GetCounter and DefineCounters see it.
-			object fields = Util.ReflectionUtil.GetPublicStaticFields(typeof(PerformanceCounters), typeof(PerformanceCounters.ICounter));
-			return (ICounter[])fields;
+			return (ICounter[])Util.ReflectionUtil.GetPublicStaticFields(typeof(PerformanceCounters), typeof(PerformanceCounters.ICounter));
 		}
 		
 		/// <summary>

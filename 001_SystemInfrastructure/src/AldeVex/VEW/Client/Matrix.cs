@@ -175,9 +175,8 @@ namespace AldeVex.VEW.Client
             if (mRows != 3 || mCols != 3) {
                 throw new ArgumentException("Determinant: only implemented for 3x3 right now");
             }
-            double value = mData[0][1] * mData[1][2] * mData[2][0] + mData[0][2] * mData[1][0] * mData[2][1] + mData[0][0] * mData[1][1] * mData[2][2] -
+            return mData[0][1] * mData[1][2] * mData[2][0] + mData[0][2] * mData[1][0] * mData[2][1] + mData[0][0] * mData[1][1] * mData[2][2] -
               (mData[0][2] * mData[1][1] * mData[2][0] + mData[0][0]*mData[1][2]*mData[2][1] + mData[0][1]*mData[1][0]*mData[2][2]);
-            return value;
         }
 
         /// <summary>
@@ -877,7 +876,7 @@ namespace AldeVex.VEW.Client
                         a[j,i] = 0.0;
                     }
                 }
-                a[i,i] = (double) (a[i,i] + 1.0); 
+                a[i,i] = a[i,i] + 1.0; 
             }
 
 			mLog.Debug("  -- entering fourth outer loop");
@@ -1150,12 +1149,12 @@ namespace AldeVex.VEW.Client
                         return 0;
                     }
                     if (swap-i+1>=mid-1)  {
-                        sortstack[0, sp] = (double)swap;
-                        sortstack[0, sp-1] = (double)i;
+                        sortstack[0, sp] = swap;
+                        sortstack[0, sp-1] = i;
                         swap = j-1;
                     } else {
-                        sortstack[0,sp] = (double)(j-1);
-                        sortstack[0,sp-1] = (double)sorti;
+                        sortstack[0,sp] = j-1;
+                        sortstack[0,sp-1] = sorti;
                         sorti = i;
                     }
                 }
