@@ -225,12 +225,10 @@ namespace RallaNia
         //转换日期时间数据
         private string ConvertDatetime(string Datetime)
         {
-            string newstr = "";
             // Expects at least 14 characters laid out as year(4) month(2) day(2) hour(2) minute(2)
             // second(2). It turns them into "yyyy-MM-dd HH:mm:ss". A shorter string throws from
             // Substring, and nothing here catches it.
-            newstr = Datetime.Substring(0, 4) + "-" + Datetime.Substring(4, 2) + "-" + Datetime.Substring(6, 2) + " " + Datetime.Substring(8, 2) + ":" + Datetime.Substring(10, 2) + ":" + Datetime.Substring(12, 2);
-            return newstr;
+            return Datetime.Substring(0, 4) + "-" + Datetime.Substring(4, 2) + "-" + Datetime.Substring(6, 2) + " " + Datetime.Substring(8, 2) + ":" + Datetime.Substring(10, 2) + ":" + Datetime.Substring(12, 2);
         }
         //读取参数信息
         private void GetReso(string reso)
@@ -263,14 +261,13 @@ namespace RallaNia
         //设置分辨率
         private string SetReso()
         {
-            string newstr = "";
             // Packs the eleven settings into one digit string, one character per combo box in the
             // order P1 to P11. Each character is the selected index, which fits in one digit
             // because no list has more than six items. Position 5 is always written as "0" rather
             // than read from cob_P5. For example, indices 0,1,2,0,-,1,0,3,5,1,0 produce
             // "01200103510". GetReso reads the same layout back, so the two methods must change
             // together.
-            newstr = cob_P1.SelectedIndex.ToString() +
+            return cob_P1.SelectedIndex.ToString() +
                 cob_P2.SelectedIndex.ToString() +
                 cob_P3.SelectedIndex.ToString() +
                 cob_P4.SelectedIndex.ToString() +
@@ -281,12 +278,11 @@ namespace RallaNia
                 cob_P9.SelectedIndex.ToString() +
                 cob_P10.SelectedIndex.ToString() +
                 cob_P11.SelectedIndex.ToString();
-            return newstr;
         }
         //是否可用控件
-        private void SetEnabled(bool abc)
+        private void SetEnabled(bool enabled)
         {
-            stmain.Enabled = abc; groupPanel3.Enabled = abc; groupPanel4.Enabled = abc; groupPanel5.Enabled = abc;
+            stmain.Enabled = enabled; groupPanel3.Enabled = enabled; groupPanel4.Enabled = enabled; groupPanel5.Enabled = enabled;
         }
         //获取执法仪信息
         private void btnGet_Click(object sender, EventArgs e)

@@ -201,8 +201,8 @@ namespace RallaNia
                 // so a failure before this point leaves them unchanged.
                 if (SystemLibrary.PublicParameter.SysPower == "SystemPower")
                 {
-                    string Reso = SetReso();
-                    if (!SystemLibrary.DllFunction.Set_Reso(Reso, Connect.ToString()))
+                    string settings = SetReso();
+                    if (!SystemLibrary.DllFunction.Set_Reso(settings, Connect.ToString()))
                     {
                         MessageBox.Show("Set failure.", "Message", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         SetEnabled(true);
@@ -232,12 +232,10 @@ namespace RallaNia
         /// <returns></returns>
         private string ConvertDatetime(string Datetime)
         {
-            string Time = "";
             // Expects at least 14 characters laid out as yyyyMMddHHmmss and turns them into
             // "yyyy-MM-dd HH:mm:ss". A shorter string throws ArgumentOutOfRangeException, and no
             // handler in this class catches it on the timer path.
-            Time = Datetime.Substring(0, 4) + "-" + Datetime.Substring(4, 2) + "-" + Datetime.Substring(6, 2) + " " + Datetime.Substring(8, 2) + ":" + Datetime.Substring(10, 2) + ":" + Datetime.Substring(12, 2);
-            return Time;
+            return Datetime.Substring(0, 4) + "-" + Datetime.Substring(4, 2) + "-" + Datetime.Substring(6, 2) + " " + Datetime.Substring(8, 2) + ":" + Datetime.Substring(10, 2) + ":" + Datetime.Substring(12, 2);
         }
         /// <summary>
         ///  分解分辨率
@@ -272,13 +270,12 @@ namespace RallaNia
         /// <returns></returns>
         private string SetReso()
         {
-            string Reso = "";
             // Builds the 11-character string read back by GetReso: one digit per combo in P1..P11
             // order. Position 5 is always written as "0" whatever cob_P5 holds. Example: indices
             // 0,1,2,0,(P5),1,0,3,5,1,0 give "01200103510". Every combo has at most 6 items, so
             // each index fits in one digit. Adding a combo with 10 or more items would shift every
             // later position.
-            Reso = cob_P1.SelectedIndex.ToString() +
+            return cob_P1.SelectedIndex.ToString() +
                     cob_P2.SelectedIndex.ToString() +
                     cob_P3.SelectedIndex.ToString() +
                     cob_P4.SelectedIndex.ToString() +
@@ -289,20 +286,19 @@ namespace RallaNia
                     cob_P9.SelectedIndex.ToString() +
                     cob_P10.SelectedIndex.ToString() +
                     cob_P11.SelectedIndex.ToString();
-            return Reso;
         }
         /// <summary>
         /// 设置控件可用性
         /// </summary>
-        /// <param name="abc"></param>
-        private void SetEnabled(bool abc)
+        /// <param name="enabled"></param>
+        private void SetEnabled(bool enabled)
         {
             // Disables the toolbar and the three editable panels together. groupPanel2 is left out
             // because it holds no controls.
-            stmain.Enabled = abc;
-            groupPanel3.Enabled = abc;
-            groupPanel4.Enabled = abc;
-            groupPanel5.Enabled = abc;
+            stmain.Enabled = enabled;
+            groupPanel3.Enabled = enabled;
+            groupPanel4.Enabled = enabled;
+            groupPanel5.Enabled = enabled;
         }
         private void btnGet_Click(object sender, EventArgs e)
         {
@@ -320,14 +316,14 @@ namespace RallaNia
                 SystemLibrary.DllFunction.Get_Serial(Serial, Connect.ToString());
                 txtConnectNo.Text = Serial.ToString();
                 SystemLibrary.DllFunction.Get_Machine(EquipmentNo, Connect.ToString());
-                string temp = EquipmentNo.ToString();
+                string machineNo = EquipmentNo.ToString();
                 // A 15-character equipment number loses its first character, so the 14 left fit
                 // txtMachineNo, whose MaxLength is 14. Other lengths are shown as returned.
-                if (temp.Length == 15)
+                if (machineNo.Length == 15)
                 {
-                    temp = temp.Substring(1, 14);
+                    machineNo = machineNo.Substring(1, 14);
                 }
-                txtMachineNo.Text = temp;
+                txtMachineNo.Text = machineNo;
                 SystemLibrary.DllFunction.Get_PoliceNumber(PoliceNumber, Connect.ToString());
                 txtPoliceNumber.Text = PoliceNumber.ToString();
                 // For the user role the admin password is still read and placed in the disabled
@@ -341,8 +337,6 @@ namespace RallaNia
                 // Ticks start only after a successful read. Each tick queries the recorder with
                 // whatever Connect held after the last Zfy_Connect call.
                 timer1.Enabled = true;
-                // Reso here is the StringBuilder field. In btnSave_Click a local string with the
-                // same name hides it.
                 SystemLibrary.DllFunction.Get_Reso(Reso, Connect.ToString());
                 GetReso(Reso.ToString());
                 SystemLibrary.DllFunction.Get_SDremain(SDremain, Connect.ToString());
