@@ -50,7 +50,7 @@ namespace SensorInfrastructure
 
 		#region public access
 
-		#region IXmlRule implementation
+		#region ISensorRule implementation
 
 		public SystemInfrastructure.Util.Schedule Schedule
 		{
