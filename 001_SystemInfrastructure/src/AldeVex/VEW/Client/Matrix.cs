@@ -735,8 +735,8 @@ namespace AldeVex.VEW.Client
             d = new Matrix(N,N);
             v = new Matrix(N,N);
 
-            Matrix w1 = new Matrix(N, 1);
-            Matrix rv1 = new Matrix(N, 1);
+            Matrix superDiag = new Matrix(N, 1);
+            Matrix diag = new Matrix(N, 1);
 
 			mLog.Debug("  -- entering outer loop");
             // First pass: Householder reflections reduce a to bidiagonal form. The left ones act
@@ -746,7 +746,7 @@ namespace AldeVex.VEW.Client
             for (i = 0; i < N; i++) {
                 // l - 1 = i + 1 is the first column right of the diagonal.
                 l=i+2;
-                w1[i,0] = scale*g;
+                superDiag[i,0] = scale*g;
                 g=s=scale=0.0;
                 if (i < M) {
                     for (k=i; k<M; k++) {
@@ -777,7 +777,7 @@ namespace AldeVex.VEW.Client
                     }
                 }
                
-                rv1[i,0] = scale * g;
+                diag[i,0] = scale * g;
                 g=s=scale=0.0;
                 // No right reflection for the last column, where nothing lies right of the
                 // superdiagonal.
@@ -795,7 +795,7 @@ namespace AldeVex.VEW.Client
                         h = f*g-s;
                         a[i,l-1] = f - g;
                         for (k=l-1; k<N; k++) {
-                            w1[k,0] = a[i,k]/h;
+                            superDiag[k,0] = a[i,k]/h;
                         }
                         for (j=l-1; j<M; j++) {
                             s = 0.0;
@@ -803,7 +803,7 @@ namespace AldeVex.VEW.Client
                                 s +=a[j,k]*a[i,k];
                             }
                             for (k=l-1; k<N; k++) {
-                                a[j,k] = a[j,k] + s * w1[k,0];
+                                a[j,k] = a[j,k] + s * superDiag[k,0];
                             }
                         }
                         for (k=l-1; k<N; k++) {
@@ -813,7 +813,7 @@ namespace AldeVex.VEW.Client
                 }
                 // anorm is the largest |diagonal| + |superdiagonal| pair and sets the scale for
                 // the negligibility tests further down.
-                anorm = Math.Max(anorm, (Math.Abs(w1[i,0]) + Math.Abs(rv1[i,0])));
+                anorm = Math.Max(anorm, (Math.Abs(superDiag[i,0]) + Math.Abs(diag[i,0])));
             }
 
 			mLog.Debug("  -- entering second outer loop");
@@ -843,7 +843,7 @@ namespace AldeVex.VEW.Client
                     }
                 }
                 v[i,i] = 1.0;
-                g = w1[i,0];
+                g = superDiag[i,0];
                 l = i;
             }
 
@@ -852,7 +852,7 @@ namespace AldeVex.VEW.Client
             // reflections, last one first.
             for (i=Math.Min(M,N)-1; i>=0; i--) {
                 l = i+1;
-                g = rv1[i,0];
+                g = diag[i,0];
                 for (j=l; j<N; j++) {
                     a[i,j]=0.0;
                 }
@@ -886,33 +886,32 @@ namespace AldeVex.VEW.Client
                     flag=1;
                     for (l=k;l>=0;l--) {
                         nm=l-1;
-                        // w1 holds the superdiagonal and rv1 the diagonal of the bidiagonal form.
                         // An entry counts as zero when adding it to anorm leaves anorm unchanged;
-                        // with anorm 1.0, a value of 1e-17 passes. w1[0] is always zero, so the
-                        // scan stops at l = 0 before rv1[nm] is read with nm = -1.
-                        if ((Math.Abs(w1[l,0])+anorm) == anorm) {
+                        // with anorm 1.0, a value of 1e-17 passes. superDiag[0] is always zero, so the
+                        // scan stops at l = 0 before diag[nm] is read with nm = -1.
+                        if ((Math.Abs(superDiag[l,0])+anorm) == anorm) {
                             flag=0;
                             break;
                         }
-                        if ((Math.Abs(rv1[nm,0])+anorm)==anorm) {
+                        if ((Math.Abs(diag[nm,0])+anorm)==anorm) {
                             break;
                         }
                     }
                     // flag stays 1 only when the scan stopped on a negligible diagonal entry
-                    // rv1[nm]. Givens rotations then zero the superdiagonal from l to k so the
+                    // diag[nm]. Givens rotations then zero the superdiagonal from l to k so the
                     // matrix splits there, and the same rotations are applied to the columns of a.
                     if (flag != 0) {
                         c=0.0;
                         s=1.0;
                         for (i = l; i < k+1; i++) {
-                            f=s*w1[i,0];
-                            w1[i,0]=c*w1[i,0];
+                            f=s*superDiag[i,0];
+                            superDiag[i,0]=c*superDiag[i,0];
                             if ((Math.Abs(f)+anorm) == anorm) {
                                 break;
                             }
-                            g = rv1[i,0];
+                            g = diag[i,0];
                             h = MyPythag(f, g);
-                            rv1[i,0]=h;
+                            diag[i,0]=h;
                             h=1.0/h;
                             c = g*h;
                             s = -f*h;
@@ -924,13 +923,13 @@ namespace AldeVex.VEW.Client
                             }
                         }
                     }
-                    z=rv1[k,0];
-                    // l == k means rv1[k] has split off and is converged. A negative value is made
+                    z=diag[k,0];
+                    // l == k means diag[k] has split off and is converged. A negative value is made
                     // positive by flipping the matching column of v, so every singular value comes
                     // out nonnegative.
                     if (l == k) {
                         if (z < 0.0) {
-                            rv1[k,0] = -z;
+                            diag[k,0] = -z;
                             for (j=0; j<N; j++) {
                                 v[j,k] = -v[j,k];
                             }
@@ -948,11 +947,11 @@ namespace AldeVex.VEW.Client
                         return 0;
                     }
 
-                    x=rv1[l,0];
+                    x=diag[l,0];
                     nm=k-1;
-                    y=rv1[nm,0];
-                    g=w1[nm,0];
-                    h=w1[k,0];
+                    y=diag[nm,0];
+                    g=superDiag[nm,0];
+                    h=superDiag[k,0];
                     // Shift taken from the trailing 2x2 block of the bidiagonal. The chase below
                     // then sweeps from l to k with paired rotations, one applied to the columns of
                     // v and one to the columns of a.
@@ -962,12 +961,12 @@ namespace AldeVex.VEW.Client
                     c=s=1.0;
                     for (j=l; j<=nm; j++) {
                         i=j+1;
-                        g=w1[i,0];
-                        y=rv1[i,0];
+                        g=superDiag[i,0];
+                        y=diag[i,0];
                         h=s*g;
                         g=c*g;
                         z=MyPythag(f,h);
-                        w1[j,0]=z;
+                        superDiag[j,0]=z;
                         c=f/z;
                         s=h/z;
                         f=x*c+g*s;
@@ -982,7 +981,7 @@ namespace AldeVex.VEW.Client
                             v[jj,i]=z*c-x*s;
                         }
                         z=MyPythag(f,h);
-                        rv1[j,0]=z;
+                        diag[j,0]=z;
                         // A zero z leaves c and s from the previous rotation in place instead of
                         // dividing by zero.
                         if (z != 0.0) {
@@ -999,9 +998,9 @@ namespace AldeVex.VEW.Client
                             a[jj,i]=z*c-y*s;
                         }
                     }
-					w1[l,0]=0.0;
-                    w1[k,0]=f;
-                    rv1[k,0]=x;
+					superDiag[l,0]=0.0;
+                    superDiag[k,0]=f;
+                    diag[k,0]=x;
 
 
                 }
@@ -1019,7 +1018,7 @@ namespace AldeVex.VEW.Client
             Matrix tempU = new Matrix(1, maxi);
 
 			mLog.Debug("  -- entering sorting loop");
-            // Sorts rv1 into descending order, moving the columns of a and v with each value so
+            // Sorts diag into descending order, moving the columns of a and v with each value so
             // the left vectors, singular values and right vectors stay matched. Ranges shorter
             // than 7 get an insertion sort. Longer ones are partitioned around a median of three
             // placed at sorti+1, and a pending range is pushed on sortstack as a (low, high) pair
@@ -1033,9 +1032,9 @@ namespace AldeVex.VEW.Client
                         for (k=0; k<maxi; k++) {
                             tempU[0,k] = v[k,j];
                         }
-                        tempdbl = rv1[j,0];
+                        tempdbl = diag[j,0];
                         for (i=j-1; i>=sorti; i--) {
-                            if (rv1[i,0] >= tempdbl) {
+                            if (diag[i,0] >= tempdbl) {
                                 break;
                             }
                             for (k=0; k<M; k++) {
@@ -1044,7 +1043,7 @@ namespace AldeVex.VEW.Client
                             for (k=0; k<maxi; k++) {
                                 v[k,i+1] = v[k,i];
                             }
-                            rv1[i+1,0] = rv1[i,0];
+                            diag[i+1,0] = diag[i,0];
                         }
                         for (k=0; k<M; k++) {
                             a[k,i+1] = tempcol[0,k];
@@ -1052,7 +1051,7 @@ namespace AldeVex.VEW.Client
                         for (k=0; k<maxi; k++) {
                             v[k,i+1] = tempU[0,k]; 
                         }
-                        rv1[i+1,0] = tempdbl;
+                        diag[i+1,0] = tempdbl;
                     }
                     if (sp<0) {
                         break;
@@ -1064,33 +1063,33 @@ namespace AldeVex.VEW.Client
                     MyColumnSwap(ref a, mid, sorti+1);
                     MyColumnSwap(ref v, mid, sorti+1);
                     // exchange the eigenvalues too
-                    tempdbl = rv1[mid,0];
-                    rv1[mid,0] = rv1[sorti+1,0];
-                    rv1[sorti+1,0] = tempdbl;
+                    tempdbl = diag[mid,0];
+                    diag[mid,0] = diag[sorti+1,0];
+                    diag[sorti+1,0] = tempdbl;
                     // now do other magic sorting stuff
-                    if (rv1[sorti,0] < rv1[swap,0]) {
+                    if (diag[sorti,0] < diag[swap,0]) {
                         MyColumnSwap(ref a, sorti, swap);
                         MyColumnSwap(ref v, sorti, swap);
                         // switch the eigenvalues too
-                            tempdbl = rv1[sorti,0];
-                            rv1[sorti,0] = rv1[swap,0];
-                            rv1[swap,0] = tempdbl;
+                            tempdbl = diag[sorti,0];
+                            diag[sorti,0] = diag[swap,0];
+                            diag[swap,0] = tempdbl;
                     }
-                    if (rv1[sorti+1,0] < rv1[swap,0]) {
+                    if (diag[sorti+1,0] < diag[swap,0]) {
                         MyColumnSwap(ref a, sorti+1, swap);
                         MyColumnSwap(ref v, sorti+1, swap);
                         // switch the eigenvalues too
-                            tempdbl = rv1[sorti+1,0];
-                            rv1[sorti+1,0] = rv1[swap,0];
-                            rv1[swap,0] = tempdbl;
+                            tempdbl = diag[sorti+1,0];
+                            diag[sorti+1,0] = diag[swap,0];
+                            diag[swap,0] = tempdbl;
                     }
-                    if (rv1[sorti,0] < rv1[sorti+1,0]) {
+                    if (diag[sorti,0] < diag[sorti+1,0]) {
                         MyColumnSwap(ref a, sorti+1, sorti);
                         MyColumnSwap(ref v, sorti+1, sorti);
                         // switch the eigenvalues too
-                            tempdbl = rv1[sorti+1,0];
-                            rv1[sorti+1,0] = rv1[sorti,0];
-                            rv1[sorti,0] = tempdbl;
+                            tempdbl = diag[sorti+1,0];
+                            diag[sorti+1,0] = diag[sorti,0];
+                            diag[sorti,0] = tempdbl;
                     }
                     // ok at this point the stackheads are sorted
                     // we keep this by comparing elements i and j as they move up and down the list
@@ -1103,15 +1102,15 @@ namespace AldeVex.VEW.Client
                     for (k=0; k<maxi; k++) {
                         tempU[0,k] = v[k,sorti+1];
                     }
-                    tempdbl = rv1[sorti+1,0];
+                    tempdbl = diag[sorti+1,0];
                     do {
                         i++;
-                        if (rv1[i,0]>tempdbl) {
+                        if (diag[i,0]>tempdbl) {
                             continue;
                         }
                         do {
                             j--;
-                        } while (rv1[j,0]<tempdbl);
+                        } while (diag[j,0]<tempdbl);
                         if (j<i) {
                             break;
                         }
@@ -1119,9 +1118,9 @@ namespace AldeVex.VEW.Client
                         MyColumnSwap(ref a, i,j);
                         MyColumnSwap(ref v, i,j);
                         // exchange eigenvalues (tempdbl holds the pivot)
-                        double swapdbl = rv1[i,0];
-                        rv1[i,0] = rv1[j,0];
-                        rv1[j,0] = swapdbl;
+                        double swapdbl = diag[i,0];
+                        diag[i,0] = diag[j,0];
+                        diag[j,0] = swapdbl;
                     } while (true);
 
                     for (k=0; k<M; k++) {
@@ -1130,14 +1129,14 @@ namespace AldeVex.VEW.Client
                     for (k=0; k<maxi; k++) {
                         v[k,sorti+1] = v[k,j];
                     }
-                    rv1[sorti+1,0] = rv1[j,0];
+                    diag[sorti+1,0] = diag[j,0];
                     for (k=0; k<M; k++) {
                         a[k,j] = tempcol[0,k];
                     }
                     for (k=0; k<maxi; k++) {
                         v[k,j] = tempU[0,k];
                     }
-                    rv1[j,0] = tempdbl;
+                    diag[j,0] = tempdbl;
                     sp += 2;
                     // The stack holds 25 pending ranges; running out nulls all outputs and returns
                     // 0, the same as a convergence failure.
@@ -1161,11 +1160,11 @@ namespace AldeVex.VEW.Client
             } while (true);
 
             mLog.Debug("  -- populating d");
-            // d is filled from rv1 after sorting, so d[0,0] is the largest singular value.
+            // d is filled from diag after sorting, so d[0,0] is the largest singular value.
             for (i=0; i<N; i++) {
                 for (j=0; j<N; j++) {
                     if (i==j) {
-                        d[i,i] = rv1[i,0];
+                        d[i,i] = diag[i,0];
                     } else {
                         d[i,j] = 0;
                     }
