@@ -186,7 +186,6 @@ namespace SQLHelper
 
         public int GetExecuteNonQueryByStoredProc(string Command)
         {
-            int returnValue = 0;
             try
             {
                 cmd.CommandText = Command;
@@ -199,8 +198,7 @@ namespace SQLHelper
                 cmd.Connection = sqlconnection;
                 // For a procedure this is the rows affected as counted by SQL Server; it is -1
                 // when the procedure sets NOCOUNT ON.
-                returnValue = cmd.ExecuteNonQuery();
-                return returnValue;
+                return cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -223,11 +221,9 @@ namespace SQLHelper
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 DataSet myds = new DataSet();
                 da.Fill(myds);
-                DataTable returnDT;
                 // Only the first result set is returned; a procedure that produces no result set
                 // makes this index throw.
-                returnDT = myds.Tables[0];
-                return returnDT;
+                return myds.Tables[0];
             }
             catch (Exception ex)
             {
@@ -256,11 +252,9 @@ namespace SQLHelper
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 DataSet ds = new DataSet();
                 da.Fill(ds);
-                DataTable returnDT;
                 // Only the first result set is returned; a statement that produces no result set
                 // makes this index throw.
-                returnDT = ds.Tables[0];
-                return returnDT;
+                return ds.Tables[0];
             }
             catch (Exception ex)
             {
@@ -301,8 +295,6 @@ namespace SQLHelper
 
         public int GetExecuteNonQueryBySqlString(string Command)
         {
-            int returnValue = 0;
-
             try
             {
                 cmd.CommandText = Command;
@@ -313,9 +305,7 @@ namespace SQLHelper
                     sqlconnection.Open();
                 }
                 cmd.Connection = sqlconnection;
-                returnValue = cmd.ExecuteNonQuery();
-
-                return returnValue;
+                return cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -357,8 +347,6 @@ namespace SQLHelper
         /// <returns></returns>
         public SqlDataReader GetReaderByStoredProc(string Command)
         {
-            SqlDataReader returnValue = null;
-
             try
             {
                 cmd.CommandText = Command;
@@ -374,8 +362,7 @@ namespace SQLHelper
                 }
                 // The connection stays open after this returns so the caller can read; the caller
                 // must close it through CloseConnection or Dispose.
-                returnValue = cmd.ExecuteReader();
-                return returnValue;
+                return cmd.ExecuteReader();
             }
             catch (Exception ex)
             {
