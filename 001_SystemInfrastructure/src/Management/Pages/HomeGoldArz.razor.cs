@@ -119,30 +119,30 @@ public class HomeGoldArz : ComponentBase
             if (CategoryType == default)
                 AddSortHeader(builder, 62, x => x.Price, ResourceLabel.Price);
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28070)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.Azad)
         {
             AddSortHeader(builder, 68, x => x.PriceAzad, ResourceLabel.Price);
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28073)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.Havaleh)
         {
             // ArzPCType must hold at least two "|"-separated parts for the two transfer columns.
             AddSortHeader(builder, 74, x => x.PriceHavalePersonal, ResourceLabel.ArzPCType.Split("|", StringSplitOptions.None)[0]);
             builder.AddMarkupContent(80, "\r\n\t\t\t");
             AddSortHeader(builder, 81, x => x.PriceHavaleCo, ResourceLabel.ArzPCType.Split("|", StringSplitOptions.None)[1]);
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28072)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.SanaBuy)
         {
             AddSortHeader(builder, 87, x => x.PriceSanaBuy, ResourceLabel.Buy);
             builder.AddMarkupContent(93, "\r\n\t\t\t");
             AddSortHeader(builder, 94, x => x.PriceSanaSell, ResourceLabel.Sell);
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 31741)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.NimaBuy)
         {
             AddSortHeader(builder, 100, x => x.PriceNimaBuy, ResourceLabel.Buy);
             builder.AddMarkupContent(106, "\r\n\t\t\t");
             AddSortHeader(builder, 107, x => x.PriceNimaSell, ResourceLabel.Sell);
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 95603)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.MellyBuy)
         {
             AddSortHeader(builder, 113, x => x.PriceMellyBuy, ResourceLabel.Buy);
             builder.AddMarkupContent(119, "\r\n\t\t\t");
@@ -163,29 +163,29 @@ public class HomeGoldArz : ComponentBase
             if (CategoryType == default)
                 AddCell(builder, 131, ResourceLabel.Price, FormatPrice(GGeneral.IsFactorTMN ? context.Price / GGeneral.DefaultFactorTMN : context.Price));
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28070)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.Azad)
         {
             AddCell(builder, 135, ResourceLabel.Price, FormatPrice(GGeneral.IsFactorTMN ? context.PriceAzad / GGeneral.DefaultFactorTMN : context.PriceAzad));
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28073)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.Havaleh)
         {
             AddCell(builder, 139, ResourceLabel.ArzPCType.Split("|", StringSplitOptions.None)[0], FormatPrice(GGeneral.IsFactorTMN ? context.PriceHavalePersonal / GGeneral.DefaultFactorTMN : context.PriceHavalePersonal));
             builder.AddMarkupContent(143, "\r\n\t\t\t");
             AddCell(builder, 144, ResourceLabel.ArzPCType.Split("|", StringSplitOptions.None)[1], FormatPrice(GGeneral.IsFactorTMN ? context.PriceHavaleCo / GGeneral.DefaultFactorTMN : context.PriceHavaleCo));
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 28072)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.SanaBuy)
         {
             AddCell(builder, 148, ResourceLabel.Buy, FormatPrice(GGeneral.IsFactorTMN ? context.PriceSanaBuy / GGeneral.DefaultFactorTMN : context.PriceSanaBuy));
             builder.AddMarkupContent(152, "\r\n\t\t\t");
             AddCell(builder, 153, ResourceLabel.Sell, FormatPrice(GGeneral.IsFactorTMN ? context.PriceSanaSell / GGeneral.DefaultFactorTMN : context.PriceSanaSell));
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 31741)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.NimaBuy)
         {
             AddCell(builder, 157, ResourceLabel.Buy, FormatPrice(GGeneral.IsFactorTMN ? context.PriceNimaBuy / GGeneral.DefaultFactorTMN : context.PriceNimaBuy));
             builder.AddMarkupContent(161, "\r\n\t\t\t");
             AddCell(builder, 162, ResourceLabel.Sell, FormatPrice(GGeneral.IsFactorTMN ? context.PriceNimaSell / GGeneral.DefaultFactorTMN : context.PriceNimaSell));
         }
-        if (CSType == CategoryServiceType.Arz && (int)CategoryType == 95603)
+        if (CSType == CategoryServiceType.Arz && CategoryType == GCategoryType.MellyBuy)
         {
             AddCell(builder, 166, ResourceLabel.Buy, FormatPrice(GGeneral.IsFactorTMN ? context.PriceMellyBuy / GGeneral.DefaultFactorTMN : context.PriceMellyBuy));
             builder.AddMarkupContent(170, "\r\n\t\t\t");

@@ -643,7 +643,7 @@ namespace Management.Pages.SettingService
 			if (CGeneral.SetApiData == null)
 				await CGeneral.GetTgju();
 			if (CGeneral.SetApiData != null)
-				gCategoryList = CGeneral.SetApiData.Where(P => (int)P.Type == 91818).OrderBy(P => P.Name).ToHashSet();
+				gCategoryList = CGeneral.SetApiData.Where(P => P.Type == GCategoryType.Gold).OrderBy(P => P.Name).ToHashSet();
 			gGold.Id = 0;
 			gGold.RowNo = 0;
 			gGold.Name = string.Empty;

@@ -658,7 +658,7 @@ namespace Management.Pages.SettingService
 				await CGeneral.GetTgju();
 
 			if (CGeneral.SetApiData != null)
-				gCategoryList = CGeneral.SetApiData.Where(P => (int)P.Type == 28068).OrderBy(P => P.Name).ToHashSet();
+				gCategoryList = CGeneral.SetApiData.Where(P => P.Type == GCategoryType.Coin).OrderBy(P => P.Name).ToHashSet();
 
 			// The form is reset to a blank new entry. RowNo 0 counts as "not entered" in OnSubmit,
 			// and IsDisplay defaults to on.
