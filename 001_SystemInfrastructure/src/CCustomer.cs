@@ -15,11 +15,11 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(Id.ToString(), GApiType.Customer, GDataType.Integer);
+            var rsGet = await CGeneral.PostData(Id.ToString(), GApiType.Customer, GDataType.Integer);
             // Length is checked before the status, so a response whose Data is null throws here
             // and lands in the catch, giving the same empty result as a failed call.
-            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
-                var data = JsonSerializer.Deserialize<CustomerInfo>(jsonString.Data);
+            if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<CustomerInfo>(rsGet.Data);
 
 
                 if (data != null)
@@ -43,9 +43,9 @@ public class CCustomer
         {
             // The national number is sent as given, with no trimming or digit check before the
             // request.
-            var jsonString = await CGeneral.PostData(NationalNumber, GApiType.CustomerNationalNumber, GDataType.Integer);
-            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
-                var data = JsonSerializer.Deserialize<View_Customers>(jsonString.Data);
+            var rsGet = await CGeneral.PostData(NationalNumber, GApiType.CustomerNationalNumber, GDataType.Integer);
+            if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<View_Customers>(rsGet.Data);
 
 
                 if (data != null)
@@ -64,9 +64,9 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(string.Empty, GApiType.Census, GDataType.Empty);
-            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
-                var data = JsonSerializer.Deserialize<View_Census>(jsonString.Data);
+            var rsGet = await CGeneral.PostData(string.Empty, GApiType.Census, GDataType.Empty);
+            if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<View_Census>(rsGet.Data);
 
 
                 if (data != null)
@@ -86,9 +86,9 @@ public class CCustomer
     {
         try
         {
-            var jsonString = await CGeneral.PostData(CustomerId.ToString(), GApiType.CustomerAppLicense, GDataType.Integer);
-            if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus){
-                var data = JsonSerializer.Deserialize<HashSet<View_CustomersAppLicense>>(jsonString.Data);
+            var rsGet = await CGeneral.PostData(CustomerId.ToString(), GApiType.CustomerAppLicense, GDataType.Integer);
+            if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus){
+                var data = JsonSerializer.Deserialize<HashSet<View_CustomersAppLicense>>(rsGet.Data);
 
 
                 if (data != null)
@@ -112,10 +112,10 @@ public class CCustomer
     {
         // The two filters travel as one pipe-joined string built from bool.ToString, so IsPay true
         // with 3 years sends "True|3"; the backend must split on the pipe.
-        var jsonString = await CGeneral.PostData(IsPay.ToString() + "|" + _Years.ToString(), GApiType.CustomerPurchases, GDataType.Integer);
-        if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
+        var rsGet = await CGeneral.PostData(IsPay.ToString() + "|" + _Years.ToString(), GApiType.CustomerPurchases, GDataType.Integer);
+        if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus)
         {
-            var data = JsonSerializer.Deserialize<HashSet<View_CustomersPurchases>>(jsonString.Data);
+            var data = JsonSerializer.Deserialize<HashSet<View_CustomersPurchases>>(rsGet.Data);
 
             if (data != null){
                 return data;
@@ -129,10 +129,10 @@ public class CCustomer
     /// </summary>
     public static async Task<HashSet<TableCustomersBusiness>> GetBusiness(long _CustomerId)
     {
-        var jsonString = await CGeneral.PostData(_CustomerId.ToString(), GApiType.CustomerBusiness, GDataType.Integer);
-        if (jsonString.Data.Length > 0 && jsonString.IsSuccessStatus)
+        var rsGet = await CGeneral.PostData(_CustomerId.ToString(), GApiType.CustomerBusiness, GDataType.Integer);
+        if (rsGet.Data.Length > 0 && rsGet.IsSuccessStatus)
         {
-            var data = JsonSerializer.Deserialize<HashSet<TableCustomersBusiness>>(jsonString.Data);
+            var data = JsonSerializer.Deserialize<HashSet<TableCustomersBusiness>>(rsGet.Data);
 
             if (data != null){
                 return data;
