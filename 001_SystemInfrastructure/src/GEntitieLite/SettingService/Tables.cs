@@ -122,6 +122,6 @@ public class ViewCrypto
 public partial class GMessage
 {
     /// <summary>The largest upload in bytes (100 KB, as AlertFileSize tells).</summary>
-    public long FileSizeMin { get; set; } = 100 * 1024;
+    public long FileSizeMax { get; set; } = 100 * 1024;
     public IEnumerable<string> ExtensionsSvg { get; set; } = new[] { "svg" };
 }

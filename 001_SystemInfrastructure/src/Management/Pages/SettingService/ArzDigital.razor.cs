@@ -53,7 +53,7 @@ namespace Management.Pages.SettingService
 			StateHasChanged();
 			try
             {
-				if (file.Size <= gMessage.FileSizeMin)
+				if (file.Size <= gMessage.FileSizeMax)
 				{
 					string _Extension = Path.GetExtension(file.Name).Replace(".", "").ToLower().Trim();
 					if (gMessage.ExtensionsSvg.Any(P => P == _Extension))
