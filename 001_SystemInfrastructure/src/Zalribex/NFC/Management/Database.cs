@@ -32,6 +32,14 @@ namespace Zalribex.NFC.Management
         /// </summary>
         public string Err { get; set; }
 
+        /// <summary>
+        /// A date in the form the DALs' TO_DATE(..., 'YYYY-MM-DD HH24:MI:SS') reads, whatever the culture.
+        /// </summary>
+        protected static string SqlDate(DateTime value)
+        {
+            return value.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private MySqlCommand CreateCommand(string sql)
         {
             // Callers leave readers open on their error paths, so the last one is released here.

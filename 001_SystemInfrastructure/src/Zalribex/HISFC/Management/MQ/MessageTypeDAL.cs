@@ -165,7 +165,7 @@ namespace Zalribex.HISFC.Management.MQ
 				strSql = string.Format(this.UpdateMessageType,
 					Escape(messageType.LifeTime),
 					Escape(messageType.FeeBack),
-					Escape(messageType.OperDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
+					Escape(SqlDate(messageType.OperDate)),
 					Escape(messageType.OperCode),
 					Escape(messageType.MqTypeCode));
 			}
@@ -196,7 +196,7 @@ namespace Zalribex.HISFC.Management.MQ
 					Escape(messageType.MqName),
 					Escape(messageType.LifeTime),
 					Escape(messageType.FeeBack),
-					Escape(messageType.OperDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
+					Escape(SqlDate(messageType.OperDate)),
 					Escape(messageType.OperCode));
 			}
 			catch (Exception ex)

@@ -351,7 +351,7 @@ namespace Zalribex.HISFC.Management.MQ
                     EscapeSql(messageIp.DestinationType.ID),//6
                     EscapeSql(messageIp.Memo),//7
                     NConvert.ToInt32(messageIp.IsValidFlag).ToString(),//8
-                    messageIp.OperDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), //9
+                    SqlDate(messageIp.OperDate), //9
                     EscapeSql(messageIp.OperCode) //10 
                     );              
             }
@@ -406,7 +406,7 @@ namespace Zalribex.HISFC.Management.MQ
                                      EscapeSql(messageIp.DestinationType.ID),//6
                                      EscapeSql(messageIp.Memo),//7
                                      NConvert.ToInt32(messageIp.IsValidFlag).ToString(),//8
-                                     messageIp.OperDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), //9
+                                     SqlDate(messageIp.OperDate), //9
                                      EscapeSql(messageIp.OperCode), //10 
                                      EscapeSql(messageIp.Ip) //11
                                     );

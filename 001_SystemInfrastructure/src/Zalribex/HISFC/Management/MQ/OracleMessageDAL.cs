@@ -349,7 +349,7 @@ namespace Zalribex.HISFC.Management.MQ
 					Escape(message.Index1),
 					Escape(message.Index2),
 					Escape(message.OperCode),
-					Escape(message.PublishDateTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
+					Escape(SqlDate(message.PublishDateTime)),
 					message.Priority,
 					Escape(message.Msg),
 					Escape(message.Flag),
