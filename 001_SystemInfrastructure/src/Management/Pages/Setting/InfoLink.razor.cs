@@ -412,7 +412,6 @@ namespace Management.Pages.Setting
             // The copy is re-sorted by id after the add, because the new entry was appended at the
             // end of the set and the saved order is the order the table shows after reload.
             saveList = saveList.OrderBy(P => P.Id).ToHashSet();
-            StateHasChanged();
 
             // The whole list is sent in one call rather than only the changed entry, so the server
             // copy is replaced by what the table shows plus this change.
