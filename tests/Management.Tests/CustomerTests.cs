@@ -189,14 +189,18 @@ public class CustomerTests
     {
         await using var host = new Host();
         var app = Open(host, "/Customer/Legal", "#CustomerLegal_NationalNumber");
-        Type(app, "CustomerLegal_NationalNumber", "10109876543");
-        Type(app, "CustomerLegal_LastName", "Zagros Mining");
-        Type(app, "CustomerLegal_BRDateView", "1395/03/01");
-        Type(app, "CustomerLegal_RegisterNo", "778899");
-        Type(app, "CustomerLegal_Mobile", "02122334455");
-        app.Until(() => Assert.NotNull(CGeneral.SetCity));
-        Choose<ViewCity, MudAutocomplete<ViewCity>>(app, "City of birth", City("Tehran"));
-        app.Find("form").Submit();
+        void Details(string nationalNumber, string name)
+        {
+            Type(app, "CustomerLegal_NationalNumber", nationalNumber);
+            Type(app, "CustomerLegal_LastName", name);
+            Type(app, "CustomerLegal_BRDateView", "1395/03/01");
+            Type(app, "CustomerLegal_RegisterNo", "778899");
+            Type(app, "CustomerLegal_Mobile", "02122334455");
+            app.Until(() => Assert.NotNull(CGeneral.SetCity));
+            Choose<ViewCity, MudAutocomplete<ViewCity>>(app, "City of birth", City("Tehran"));
+            app.Find("form").Submit();
+        }
+        Details("10109876543", "Zagros Mining");
         Snack(host, app, ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel_Customer.CompanyType));
         Choose<int, MudSelect<int>>(app, ResourceLabel_Customer.CompanyType, 3);
         app.Find("form").Submit();
@@ -227,6 +231,15 @@ public class CustomerTests
         Assert.True(company.Info.IsCustomer);
         Assert.Equal(("Zagros Mining", 13950301, "98.8.1", 3), (company.Info.FullName, company.Info.BRDate, company.Info.PlaceGisId, company.Info.CompanyType));
         Assert.Equal(new[] { "1 0012345678", "4 0023456789" }, company.Members.OrderBy(m => m.Post).Select(m => m.Post + " " + m.NationalNumber));
+
+        // The blank form for the next company starts with no board members.
+        app.Until(() => Assert.Equal("", app.Find("#CustomerLegal_NationalNumber").GetAttribute("value") ?? ""));
+        Details("10101111111", "Alborz Trading");
+        Snack(host, app, ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel_Customer.CompanyType));
+        Choose<int, MudSelect<int>>(app, ResourceLabel_Customer.CompanyType, 3);
+        app.Until(() => app.Find("form").Submit());
+        app.WaitForElement("#CustomerLegal_MembersNationalNumber");
+        Assert.DoesNotContain("Ali Rezaei", Text(app, ".mud-table"));
     }
 
     [Fact]

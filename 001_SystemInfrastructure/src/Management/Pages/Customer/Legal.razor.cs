@@ -560,6 +560,7 @@ namespace Management.Pages.Customer
                 gCustomer.LimitDate = 0;
                 gCustomer.LimitDateView = string.Empty;
                 gCustomer.Members = string.Empty;
+                gMembers = new HashSet<View_CustomersMembers>();
                 gCustomer.HomePostCode = string.Empty;
                 gCustomer.HomeAddress = string.Empty;
                 gCustomer.OfficePostCode = string.Empty;
