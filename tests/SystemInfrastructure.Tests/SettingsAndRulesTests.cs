@@ -152,6 +152,9 @@ namespace SystemInfrastructure.Tests
 			packetBack.ReadXMLString(packet.WriteXMLString());
 			Assert.Equal("Ping", packetBack.Command);
 			Assert.Contains("Command=Ping", packetBack.ToString());
+			// A truncated packet or payload reaches the caller as an error.
+			Assert.Throws<InvalidOperationException>(() => packetBack.ReadXMLString("<CommServerCommandPacket><Command>Po"));
+			Assert.Throws<InvalidOperationException>(() => new DataDistrubution().ReadXMLString("<DataDistrubution><Data>x"));
 		}
 	}
 }

@@ -86,8 +86,7 @@ namespace SystemInfrastructure
 
 		/// <summary>
 		/// Copies every field from the parsed XML into this instance. If parsing fails the error is
-		/// only logged and this instance keeps its earlier values, so the caller cannot tell
-		/// success from failure.
+		/// logged and thrown on, and this instance keeps its earlier values.
 		/// </summary>
 		public void ReadXMLString(string SettingsXML)
 		{			
@@ -117,6 +116,7 @@ namespace SystemInfrastructure
 				{
 					mLog.Info("this = " + this);	
 					mLog.Info("e.StackTrace = " + e.StackTrace);
+					throw;
 				}
 			}
 		}

@@ -25,7 +25,7 @@ namespace SystemInfrastructure
 		}
 		
 	    /// <summary>
-	    /// Serialization errors are not caught here, unlike ReadXMLString.
+	    /// Serialization errors are not caught here; ReadXMLString logs a parse error, then throws it on.
 	    /// </summary>
 	    public string WriteXMLString()
 		{
@@ -38,8 +38,8 @@ namespace SystemInfrastructure
 		}     
 
 		/// <summary>
-		/// A parse failure is logged and this instance keeps its old values. The finally block
-		/// closes the reader on both paths.
+		/// A parse failure is logged and thrown on, and this instance keeps its old values. The
+		/// finally block closes the reader on both paths.
 		/// </summary>
 		public void ReadXMLString(string SettingsXML)
 		{
@@ -60,6 +60,7 @@ namespace SystemInfrastructure
 			{
 				mLog.Info("this = " + this);	
 				mLog.Info("e.StackTrace = " + e.StackTrace);
+				throw;
 			}
 			finally
 			{
