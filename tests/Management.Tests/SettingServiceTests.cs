@@ -11,6 +11,8 @@ public class SettingServiceTests
 {
     /// <summary>A save goes to the server and the list reloads from it: give it time.</summary>
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+    // The waits without a timeout of their own (a file upload is read in the page) get the same.
+    public SettingServiceTests() => BunitContext.DefaultWaitTimeout = Wait;
 
     /// <summary>Opens the page (signing in first) and waits for its list to show the text.</summary>
     private static IRenderedComponent<App> Page(Host host, string route, string text)
