@@ -199,11 +199,11 @@ public class CustomerTests
             app.Until(() => Assert.NotNull(CGeneral.SetCity));
             Choose<ViewCity, MudAutocomplete<ViewCity>>(app, "City of birth", City("Tehran"));
             app.Find("form").Submit();
+            Snack(host, app, ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel_Customer.CompanyType));
+            Choose<int, MudSelect<int>>(app, ResourceLabel_Customer.CompanyType, 3);
+            app.Until(() => app.Find("form").Submit());
         }
         Details("10109876543", "Zagros Mining");
-        Snack(host, app, ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel_Customer.CompanyType));
-        Choose<int, MudSelect<int>>(app, ResourceLabel_Customer.CompanyType, 3);
-        app.Find("form").Submit();
 
         app.WaitForElement("#CustomerLegal_MembersNationalNumber");
         void Member(int post, string nationalNumber)
@@ -235,9 +235,6 @@ public class CustomerTests
         // The blank form for the next company starts with no board members.
         app.Until(() => Assert.Equal("", app.Find("#CustomerLegal_NationalNumber").GetAttribute("value") ?? ""));
         Details("10101111111", "Alborz Trading");
-        Snack(host, app, ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel_Customer.CompanyType));
-        Choose<int, MudSelect<int>>(app, ResourceLabel_Customer.CompanyType, 3);
-        app.Until(() => app.Find("form").Submit());
         app.WaitForElement("#CustomerLegal_MembersNationalNumber");
         Assert.DoesNotContain("Ali Rezaei", Text(app, ".mud-table"));
     }
