@@ -11,8 +11,6 @@ public class SettingServiceTests
 {
     /// <summary>A save goes to the server and the list reloads from it: give it time.</summary>
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-    // The waits without a timeout of their own (a file upload is read in the page) get the same.
-    public SettingServiceTests() => BunitContext.DefaultWaitTimeout = Wait;
 
     /// <summary>Opens the page (signing in first) and waits for its list to show the text.</summary>
     private static IRenderedComponent<App> Page(Host host, string route, string text)
@@ -159,10 +157,12 @@ public class SettingServiceTests
         app.Find("#TableCrypto_Ratio").Change("1");
         Assert.Equal(ResourceMessage.AlertNotSelectedField.Replace("@@", ResourceLabel.Logo), Refused(host));
 
+        // The newest snackbar is read without host.Snackbar(), whose own wait would block inside this one.
+        var snackbar = host.Services.GetRequiredService<ISnackbar>();
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg/>", "logo.png"));
-        app.WaitForAssertion(() => Assert.Equal(ResourceMessage.AlertFileSelect, host.Snackbar()));
+        app.WaitForAssertion(() => Assert.Equal(ResourceMessage.AlertFileSelect, snackbar.ShownSnackbars.LastOrDefault()?.Message), Wait);
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg>" + new string(' ', 100 * 1024) + "</svg>", "big.svg"));
-        app.WaitForAssertion(() => Assert.Equal(ResourceMessage.AlertFileSize.Replace("@@", "100"), host.Snackbar()));
+        app.WaitForAssertion(() => Assert.Equal(ResourceMessage.AlertFileSize.Replace("@@", "100"), snackbar.ShownSnackbars.LastOrDefault()?.Message), Wait);
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<svg><rect id=\"small\"/></svg>", "small.SVG"));
         app.WaitForAssertion(() => Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("<svg><rect id=\"small\"/></svg>")), app.Markup));
         Assert.Equal(ResourceMessage.DuplicateError.Replace("@@", "USDT"), Refused(host));
